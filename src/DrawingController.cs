@@ -171,6 +171,9 @@ public class DrawingController : MonoBehaviour {
 					if(onDrawEnd != null) {
 						onDrawEnd(symbol);
 					}
+					if(testDrawValidate != null) {
+						testDrawValidate(symbol);
+					}
 
 					// The stroke count is reset only after onDrawEnd, so scoring still sees this
 					// drawing's count.

@@ -30,17 +30,17 @@ public class EnemyStandard : Enemy
 				delayBeforeShoot = 3.5f;
 				break;
 				
-			case enumVisual.Visual2:
+			case enumVisual.Riflezard:
 				timeInPreAttack = 2f;
 				delayBeforeShoot = 3.5f;
 				break;
 				
-			case enumVisual.Visual3:
+			case enumVisual.Snakezard:
 				timeInPreAttack = 2f;
 				delayBeforeShoot = 3.5f;
 				break;
 				
-			case enumVisual.Visual4:
+			case enumVisual.Toad:
 				timeInPreAttack = 2f;
 				delayBeforeShoot = 3.5f;
 				break;

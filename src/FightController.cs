@@ -157,7 +157,7 @@ public class FightController : MonoBehaviour
 		// Enemies that are attacking, hidden or dead are dropped, and the rest are ordered best
 		// score first.
 		activeEnemyScores =
-		(from entry in activeEnemyScores where entry.Key.currentState != Enemy.stateMachine.Attack &&
+		(from entry in activeEnemyScores where entry.Key.currentState != Enemy.stateMachine.Shoot &&
 			entry.Key.currentState != Enemy.stateMachine.Hidden && entry.Key.currentState != Enemy.stateMachine.Death  orderby entry.Value descending select entry).ToDictionary(pair => pair.Key,
 		               pair => pair.Value);
 
@@ -187,7 +187,7 @@ public class FightController : MonoBehaviour
 	private void onForceValidateAllDrawing()
 	{
 		activeEnemyScores =
-		(from entry in activeEnemyScores where entry.Key.currentState != Enemy.stateMachine.Attack &&
+		(from entry in activeEnemyScores where entry.Key.currentState != Enemy.stateMachine.Shoot &&
 			entry.Key.currentState != Enemy.stateMachine.Hidden && entry.Key.currentState != Enemy.stateMachine.Death orderby entry.Value descending select entry).ToDictionary(pair => pair.Key,
 		                               pair => pair.Value);
 

@@ -59,6 +59,7 @@ public class MasterCamera : MonoBehaviour
         Resume();
         // ShootSound needs an AudioSource on this same GameObject.
         audioSource = GetComponent<AudioSource>();
+        pencilCam = GameObject.Find("PencilCam").GetComponent<VisualDraw>();
     }
 
     //--------------------------------------------------

@@ -24,6 +24,7 @@ public class Sound : MonoBehaviour
 
     public void stopAfterDelay()
     {
+        audio.Stop();
     }
 
     public void play()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class SoundWordFactory : MonoBehaviour {
+public partial class SoundWordFactory : MonoBehaviour {
 	
 	public GameObject soundWordPrefab;
 	

@@ -56,6 +56,7 @@ public class SymbolEditor : MonoBehaviour
     private void saveTextureToPNG(Texture2D texture, String path)
     {
         var bytes = texture.EncodeToPNG();
+        File.WriteAllBytes(path + ".png", bytes);
     }
 
     private String padWith0(int number, int digitCount)

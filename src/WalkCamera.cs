@@ -68,6 +68,8 @@ public class WalkCamera : MonoBehaviour {
 	}
 	
 	public void ShootSound(){
+		audioSource.clip = shootSound;
+		audioSource.Play();
 	}
 	
 	public void MissSound()

@@ -73,6 +73,12 @@ public class Waypoint : MonoBehaviour {
 		}
 	}
 	
+	void Update() {
+		if (!Application.isPlaying && lockToCharacterHeight && Game.LOCK_ENABLED) {
+			lockYPosition();
+		}
+	}
+	
 	private void lockYPosition() {
 		RaycastHit hit;
 		// Casts down from 100 units above to find the ground and sits the waypoint one character
@@ -100,6 +106,9 @@ public class Waypoint : MonoBehaviour {
 	    // After the last event, the waypoint waits its own duration and then hands over to its
 	    // path.
 	    if (currentEventIndex < events.Length) {
+			if (events[currentEventIndex].fight) {
+				lockEnemyLookAt();
+			}
 			events[currentEventIndex].play(this);
 
 			if (events[currentEventIndex].lookAtTarget) {

@@ -21,5 +21,6 @@ public class WaypointChapter : Waypoint {
 		
 		base.play();
 		HUD.instance.showChapter();
+		MusicManager.instance.PlayMusic(chapter - 1);
 	}
 }

@@ -1,0 +1,209 @@
+// The legacy test bench "TestBench" (level 6) built in code: the timeline camera, the symbol test enemies, the symbol editor and the developer tools.
+// "PencilCam" looks at the bench from z = -10; the camera's shots go round it and stop for the standard and three-planes enemies.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class TestBenchScene
+{
+	static GameObject pencil;
+	static GameObject[] feedback;
+
+	public static void Register()
+	{
+		Host.AddScene(6, "TestBench", Build);
+	}
+
+	static GameObject Make(string name, Transform parent, float x = 0, float y = 0, float z = 0)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.parent = parent;
+		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	static MeshRenderer Shown(GameObject go, string material, Texture texture = null)
+	{
+		MeshRenderer r = go.AddComponent<MeshRenderer>();
+		r.sharedMaterial = new Material { name = material, mainTexture = texture };
+		return r;
+	}
+
+	static void Prefabs()
+	{
+		if (pencil != null)
+			return;
+		pencil = Make("Pencil", null);
+		pencil.AddComponent<TrailRenderer>().sharedMaterial = new Material { name = "Trail" };
+		pencil.AddComponent<Pencil>();
+		Host.Asset(pencil);
+		string[] names = { "Miss", "Success", "Good", "Perfect" };
+		feedback = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			feedback[i] = Make(names[i], null);
+			Shown(feedback[i], "Feedback" + names[i]);
+			Host.Asset(feedback[i]);
+		}
+	}
+
+	// a legacy enemy: Animation, AudioSource, Drawing, "Label", "symbolParent/symbolPlane" and a blood effect
+	static T Legacy<T>(string name, float x, EnemyController.enumDifficulty difficulty, bool bench = true) where T : EnemyController
+	{
+		GameObject go = Make(name, null, x, 0, 0);
+		go.AddComponent<Animation>();
+		go.AddComponent<AudioSource>().clip = new AudioClip("EnemyShoot", 0.5f);
+		T enemy = go.AddComponent<T>();
+		enemy.difficulty = difficulty;
+		enemy.testWithEditor = bench;
+		if (bench)
+			go.AddComponent<Drawing>();
+		GameObject label = Make("Label", go.transform, 0, 2, 0);
+		label.AddComponent<TextMesh>();
+		Shown(label, "Label");
+		GameObject plane = Make("symbolPlane", Make("symbolParent", go.transform, 0, 1, 0).transform);
+		Shown(plane, "Symbol");
+		plane.AddComponent<Animation>();
+		GameObject blood = Make("Blood", go.transform);
+		Shown(blood, "Blood");
+		enemy.bloodEffect = blood;
+		return enemy;
+	}
+
+	static Timeline Shot(transitionType type, int length, bool fadeIn = false, bool fadeOut = false)
+	{
+		Timeline t = new Timeline();
+		t.Transition = type;
+		if (type != transitionType.QuickCut && type != transitionType.StopForCombat)
+			t.Length = length;
+		t.FadeIn = fadeIn;
+		t.FadeOut = fadeOut;
+		return t;
+	}
+
+	static void Build()
+	{
+		Prefabs();
+		Texture2D black = new Texture2D(1, 1) { name = "Fade" };
+		black.SetPixel(0, 0, Color.black);
+
+		// the bench: four enemies take the test symbols, "EnemyToCompare" gives the tolerances
+		EnemyControllerStandard standard = Legacy<EnemyControllerStandard>("EnemyStandard", -6, EnemyController.enumDifficulty.Medium);
+		standard.visual = EnemyControllerStandard.enumVisual.Visual3;
+		standard.canHide = true;
+		standard.hidingType = EnemyControllerStandard.enumHidingType.Right;
+		EnemyControllerThreePlanes threePlanes = Legacy<EnemyControllerThreePlanes>("EnemyThreePlanes", -2, EnemyController.enumDifficulty.Easy);
+		threePlanes.initialColor = Color.white;
+		float y = 0.5f;
+		foreach (string part in new[] { "head", "chest", "bottom" })
+			Shown(Make(part, threePlanes.transform, 0, y -= 0.5f, 0), "Lizard_" + part);
+		Legacy<EnemyControllerStandard>("EnemyLizard", 2, EnemyController.enumDifficulty.VeryEasy).visual = EnemyControllerStandard.enumVisual.Lizard;
+		Legacy<EnemyControllerStandard>("EnemyVisual2", 6, EnemyController.enumDifficulty.Hard).visual = EnemyControllerStandard.enumVisual.Visual2;
+		EnemyControllerStandard compare = Legacy<EnemyControllerStandard>("EnemyToCompare", 10, EnemyController.enumDifficulty.Easy, false);
+		compare.missImportance = 6;
+		compare.overflowImportance = 20;
+		compare.speedTolerenceDecrement = 1;
+		compare.percentageMultiplier = 1.5f;
+		compare.addNumber = 40;
+		TestDrawingFiller filler = Make("TestDrawingFiller", null).AddComponent<TestDrawingFiller>();
+		filler.m_ContainerPath = "TestSymbols";
+		filler.m_allTextures = new Object[0];
+		filler.m_allEnemys = new EnemyController[0];
+
+		// the timeline camera: shot 0 is the start pose, each later shot is reached as its timeline says
+		GameObject cam = Make("Main Camera", null);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioSource>().playOnAwake = false;
+		MasterCamera master = cam.AddComponent<MasterCamera>();
+		cam.AddComponent<visualWaypoint>();
+		master.shootSound = new AudioClip("Shoot", 0.5f);
+		master.failShootSound = new AudioClip("FailShoot", 0.5f);
+		master.fadeTexture = black;
+		Timeline start = Shot(transitionType.Linear, 60);
+		start.Title = "Start ->";
+		Timeline custom = Shot(transitionType.Custom, 90, true);
+		custom.TransitionCurve = new AnimationCurve(new Keyframe(0, 0, 0, 0), new Keyframe(1, 1, 2, 2));
+		Timeline combat = Shot(transitionType.StopForCombat, 0);
+		combat.EnemyList = new List<EnemyController> { standard, threePlanes };
+		combat.EnemyCount = 2;
+		master.m_Timelines = new List<Timeline> { start, Shot(transitionType.Linear, 90, false, true), custom,
+			Shot(transitionType.CutAndWait, 240), Shot(transitionType.QuickCut, 0), combat, Shot(transitionType.Linear, 60) };
+		master.m_CameraShotsPosition = new List<Vector3> { new Vector3(0, 2, -20), new Vector3(10, 2, -20), new Vector3(10, 2, -10),
+			new Vector3(0, 6, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -6) };
+		master.m_CameraShotsRotation = new List<Quaternion> { Quaternion.identity, Quaternion.Euler(0, -25, 0), Quaternion.Euler(0, -45, 0),
+			Quaternion.Euler(20, 0, 0), Quaternion.identity, Quaternion.identity, Quaternion.identity };
+		master.m_audioTimelines = new List<Timeline>();
+		GameObject fade = Make("Fade", null, 0.5f, 0.5f, 0);
+		fade.AddComponent<GUITexture>().texture = black;
+
+		// the drawing camera, with the symbol editor saving every finished drawing
+		GameObject pencilCam = Make("PencilCam", null, 0, 1, -10);
+		pencilCam.AddComponent<Camera>();
+		VisualDraw draw = pencilCam.AddComponent<VisualDraw>();
+		draw.pencilInstance = pencil;
+		draw.feedback = feedback;
+		draw.symbols = new Texture2D[0];
+		draw.symbolsScore = new int[0];
+		draw.symbolsTimer = new float[0];
+		SymbolTables.Apply(draw);
+		draw.drawNow = true;
+		pencilCam.AddComponent<DrawingController>().inputPath = new List<Vector2>();
+		pencilCam.AddComponent<SymbolEditor>();
+		Make("Game", null).AddComponent<Game>();
+
+		// the developer tools
+		GameObject ease = Make("EaseTypeDemo", null);
+		EaseTypeDemo demo = ease.AddComponent<EaseTypeDemo>();
+		demo.start = Make("EaseStart", ease.transform, -6, -4, 10).transform;
+		demo.end = Make("EaseEnd", ease.transform, 6, -4, 10).transform;
+		GameObject target = Make("EaseTarget", ease.transform, -6, -4, 10);
+		Shown(target, "EaseTarget");
+		demo.target = target.transform;
+		demo.easeType = iTween.EaseType.linear;
+		demo.time = 1;
+		GameObject anim = Make("TestAnimation", null, -8, -2, 10);
+		anim.AddComponent<Animation>();
+		anim.AddComponent<TestAnimation>().m_enemyName = "Lizard";
+		Shown(anim, "Lizard");
+		AudioSourceFactory factory = Make("AudioSourceFactory", null).AddComponent<AudioSourceFactory>();
+		factory.unusedItems = new List<AudioSource>();
+		factory.usedItems = new List<AudioSource>();
+		GameObject soundTest = Make("SoundTest", null, 0, 0, 5);
+		SoundFX sound = Make("SoundFX", soundTest.transform).AddComponent<SoundFX>();
+		sound.clip = new AudioClip("TestSound", 0.5f);
+		sound.target = soundTest.transform;
+		soundTest.AddComponent<SoundTest>().soundFX = sound;
+
+		// an object walking three waypoints; the middle one is marked to snap onto the ground
+		GameObject ground = Make("Ground", null, 0, -6, 20);
+		ground.transform.localScale = new Vector3(40, 1, 20);
+		ground.AddComponent<BoxCollider>();
+		ObjectWaypoint last = Make("ObjectWaypoint 3", null, 8, -5.5f, 24).AddComponent<ObjectWaypoint>();
+		ObjectWaypoint middle = Make("ObjectWaypoint 2", null, 0, -3, 24).AddComponent<ObjectWaypoint>();
+		middle.nextWaypoint = last;
+		middle.lockYPosition = true;
+		ObjectWaypoint first = Make("ObjectWaypoint 1", null, -8, -5.5f, 24).AddComponent<ObjectWaypoint>();
+		first.nextWaypoint = middle;
+		foreach (ObjectWaypoint w in new[] { first, middle, last })
+			w.moveSpeed = 8;
+		GameObject walker = Make("ObjectWaypointTest", null, -8, -5.5f, 20);
+		Shown(walker, "Crate");
+		walker.AddComponent<ObjectWaypointTest>().startWaypoint = first;
+
+		GameObject visible = Make("isVisibleTest", null, -4, -2, 10);
+		Shown(visible, "Visible");
+		visible.AddComponent<isVisibleTest>();
+		GameObject rotate = Make("Rotate", null, 0, -2, 10);
+		Shown(rotate, "Wheel");
+		rotate.AddComponent<Rotate>().speed = new Vector3(0, 90, 0);
+		GameObject uvs = Make("UvsOffset", null, 4, -2, 10);
+		Shown(uvs, "Water");
+		UvsOffset offset = uvs.AddComponent<UvsOffset>();
+		offset.m_speed = 1;
+		offset.m_direction = new Vector2(1, 0);
+		GameObject billboard = Make("Billboard", null, 8, -2, 10);
+		Shown(billboard, "Billboard");
+		billboard.AddComponent<Billboard>();
+	}
+}
