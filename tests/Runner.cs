@@ -9,7 +9,7 @@ public static class Runner
 {
 	public static string NewPrefs()
 	{
-		return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".prefs");
+		return System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".prefs");
 	}
 
 	public static string Run(string script, string prefs = null, string dataPath = null)
@@ -21,7 +21,7 @@ public static class Runner
 			RedirectStandardError = true,
 			UseShellExecute = false,
 		};
-		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+		psi.ArgumentList.Add(System.IO.Path.Combine(AppContext.BaseDirectory, "Example.dll"));
 		psi.ArgumentList.Add("--prefs");
 		psi.ArgumentList.Add(prefs ?? NewPrefs());
 		if (dataPath != null)
