@@ -84,6 +84,8 @@ public static class MenuScenes
 
 	static void Menu()
 	{
+		// first, so that it updates before the picks: a reward that a pick pushes shows on the reloaded menu
+		RewardManager rewards = Make("Rewards").AddComponent<RewardManager>();
 		Camera cam = MainCamera(true);
 		GameObject camShop = Make("CamShop");
 		camShop.transform.position = new Vector3(0, -2000, -10);
@@ -136,7 +138,6 @@ public static class MenuScenes
 		advance.OptionType = CheatResetSave.CHEAT_TYPE.AdvanceLevel;
 		advance.gameObject.AddComponent<CheatAdvanceRank>();
 
-		RewardManager rewards = Make("Rewards").AddComponent<RewardManager>();
 		rewards.BoutonGroup = group;
 		rewards.Background = Button<FeedbackPopup>("Background", rewards.gameObject, 480, 320, "RewardBackground", 960, 640, 5).gameObject;
 		rewards.Background.GetComponent<FeedbackPopup>().HitId = FeedbackPopup.FEEDBACK_POPUP_HITZONE.Background;

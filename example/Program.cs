@@ -55,6 +55,9 @@ public static class Program
 
 	static void Mouse(float x, float y, bool down)
 	{
+		// a press elsewhere first moves the pointer there, so the jump does not count as a drag
+		if (down && !held && (x != mouseX || y != mouseY))
+			Mouse(x, y, false);
 		mouseX = x;
 		mouseY = y;
 		held = down;
@@ -180,6 +183,8 @@ public static class Program
 			{
 				Material m = r.sharedMaterial;
 				s += " renderer";
+				if (r is TrailRenderer)
+					s += ((TrailRenderer)r).time > 0 ? " trail=on" : " trail=off";
 				if (m != null)
 					s += " mat=" + m.name + (m.mainTexture != null ? " tex=" + m.mainTexture.name : "") + (m.color.a < 1 ? " alpha=" + m.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "");
 				Collider c = go.GetComponent<Collider>();

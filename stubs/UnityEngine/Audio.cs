@@ -61,7 +61,7 @@ namespace UnityEngine
 		{
 			foreach (AudioSource s in waiting.ToArray())
 			{
-				if (s.destroyed || s.gameObject.isAsset) { waiting.Remove(s); continue; }
+				if (s.destroyed || (object)s.gameObject == null || s.gameObject.isAsset) { waiting.Remove(s); continue; }
 				if (!s.awake && s.enabled && s.gameObject.activeInHierarchy)
 				{
 					s.awake = true;

@@ -28,7 +28,7 @@ namespace UnityEngine
 		static string typed;
 
 		// host side: text typed into the focused text field at its next OnGUI
-		public static void Type(string text) { typed += text; }
+		public static void Type(string text) { if (focused.HasValue) typed += text; }
 
 		internal static Vector2 Mouse() { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); }
 

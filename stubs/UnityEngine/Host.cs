@@ -109,6 +109,7 @@ namespace UnityEngine
 				if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						if (c is MonoBehaviour) Activate((MonoBehaviour)c);
+			AudioSource.Tick();
 			if (op != null) op.isDone = true;
 		}
 
@@ -127,6 +128,7 @@ namespace UnityEngine
 			Each("Update");
 			RunInvokes();
 			StepCoroutines();
+			AudioSource.Tick();
 			Each("LateUpdate");
 			Each("OnGUI");
 			RunDestroys();
