@@ -77,9 +77,9 @@ public static class MergedScene
 	}
 
 	// a comic word shown at a point when its target (waypoint or enemy) plays
-	static void Word(string name, Transform parent, Transform target, SoundWordType type, Vector3 at)
+	static void Word(string name, Transform parent, Transform target, SoundWordType type, Vector3 at, float delay)
 	{
-		SoundWordFX fx = Fx<SoundWordFX>(name, parent, target, 0.5f);
+		SoundWordFX fx = Fx<SoundWordFX>(name, parent, target, delay);
 		fx.soundWordType = type;
 		fx.transform.position = at;
 	}
@@ -400,6 +400,9 @@ public static class MergedScene
 		Transform fight2 = Make("Fight2", null, 6, 1, 46).transform;
 		EnemyStandard snake = Standard("Snake1", fight2, 4, 46, Enemy.PickSymbols.VerticalLane, enumVisual.Snakezard);
 		snake.canHide = true;
+		snake.overWriteAttackTimers = true;
+		snake.timeInPreAttack = 3;
+		snake.delayBeforeShoot = 5;
 		snake.hideAnimation = Enemy.HideAnimations.HideLeft;
 		EnemyStandard toad = Standard("Toad1", fight2, 12, 48, Enemy.PickSymbols.Triangle, enumVisual.Toad);
 		toad.moveStartWaypoint = Chain<ObjectWaypoint>("OW", Make("Toad1Path", null).transform, 2, new Vector3(9, 0, 46), new Vector3(7, 0, 44));
@@ -531,9 +534,9 @@ public static class MergedScene
 		fxManager.pickableHealth = Sfx("PickableHealth", t);
 		fxManager.pickableScore = Sfx("PickableScore", t);
 		fxManager.customContainer = Make("Custom", t).transform;
-		Word("BridgeCreak", fxManager.customContainer, bridge.transform, SoundWordType.CricCrac, new Vector3(6, 1.5f, 96));
-		Word("LizardPow", fxManager.customContainer, lizard1.transform, SoundWordType.Pow, new Vector3(-2, 2.5f, 30));
-		Word("DamselHelp", fxManager.customContainer, entry3.transform, SoundWordType.Help, new Vector3(4.5f, 2.5f, 136));
+		Word("BridgeCreak", fxManager.customContainer, bridge.transform, SoundWordType.CricCrac, new Vector3(6, 1.5f, 96), 2.5f);
+		Word("LizardPow", fxManager.customContainer, lizard1.transform, SoundWordType.Pow, new Vector3(-2, 2.5f, 30), 0.2f);
+		Word("DamselHelp", fxManager.customContainer, entry3.transform, SoundWordType.Help, new Vector3(4.5f, 2.5f, 136), 1);
 		Sfx("BossRoar", fxManager.customContainer, 2).target = arena.transform;
 	}
 }

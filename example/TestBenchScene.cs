@@ -52,7 +52,9 @@ public static class TestBenchScene
 	{
 		GameObject go = Make(name, null, x, 0, 0);
 		go.AddComponent<Animation>();
-		go.AddComponent<AudioSource>().clip = new AudioClip("EnemyShoot", 0.5f);
+		AudioSource source = go.AddComponent<AudioSource>();
+		source.clip = new AudioClip("EnemyShoot", 0.5f);
+		source.playOnAwake = false;
 		T enemy = go.AddComponent<T>();
 		enemy.difficulty = difficulty;
 		enemy.testWithEditor = bench;
@@ -101,14 +103,9 @@ public static class TestBenchScene
 		Legacy<EnemyControllerStandard>("EnemyVisual2", 6, EnemyController.enumDifficulty.Hard).visual = EnemyControllerStandard.enumVisual.Visual2;
 		EnemyControllerStandard compare = Legacy<EnemyControllerStandard>("EnemyToCompare", 10, EnemyController.enumDifficulty.Easy, false);
 		compare.missImportance = 6;
-		compare.overflowImportance = 20;
-		compare.speedTolerenceDecrement = 1;
 		compare.percentageMultiplier = 1.5f;
 		compare.addNumber = 40;
-		TestDrawingFiller filler = Make("TestDrawingFiller", null).AddComponent<TestDrawingFiller>();
-		filler.m_ContainerPath = "TestSymbols";
-		filler.m_allTextures = new Object[0];
-		filler.m_allEnemys = new EnemyController[0];
+		Make("TestDrawingFiller", null).AddComponent<TestDrawingFiller>().m_ContainerPath = "TestSymbols";
 
 		// the timeline camera: shot 0 is the start pose, each later shot is reached as its timeline says
 		GameObject cam = Make("Main Camera", null);
@@ -118,7 +115,6 @@ public static class TestBenchScene
 		MasterCamera master = cam.AddComponent<MasterCamera>();
 		cam.AddComponent<visualWaypoint>();
 		master.shootSound = new AudioClip("Shoot", 0.5f);
-		master.failShootSound = new AudioClip("FailShoot", 0.5f);
 		master.fadeTexture = black;
 		Timeline start = Shot(transitionType.Linear, 60);
 		start.Title = "Start ->";
@@ -126,14 +122,12 @@ public static class TestBenchScene
 		custom.TransitionCurve = new AnimationCurve(new Keyframe(0, 0, 0, 0), new Keyframe(1, 1, 2, 2));
 		Timeline combat = Shot(transitionType.StopForCombat, 0);
 		combat.EnemyList = new List<EnemyController> { standard, threePlanes };
-		combat.EnemyCount = 2;
 		master.m_Timelines = new List<Timeline> { start, Shot(transitionType.Linear, 90, false, true), custom,
-			Shot(transitionType.CutAndWait, 240), Shot(transitionType.QuickCut, 0), combat, Shot(transitionType.Linear, 60) };
+			Shot(transitionType.CutAndWait, 600), Shot(transitionType.QuickCut, 0), combat, Shot(transitionType.Linear, 60) };
 		master.m_CameraShotsPosition = new List<Vector3> { new Vector3(0, 2, -20), new Vector3(10, 2, -20), new Vector3(10, 2, -10),
 			new Vector3(0, 6, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -6) };
 		master.m_CameraShotsRotation = new List<Quaternion> { Quaternion.identity, Quaternion.Euler(0, -25, 0), Quaternion.Euler(0, -45, 0),
 			Quaternion.Euler(20, 0, 0), Quaternion.identity, Quaternion.identity, Quaternion.identity };
-		master.m_audioTimelines = new List<Timeline>();
 		GameObject fade = Make("Fade", null, 0.5f, 0.5f, 0);
 		fade.AddComponent<GUITexture>().texture = black;
 
@@ -143,32 +137,28 @@ public static class TestBenchScene
 		VisualDraw draw = pencilCam.AddComponent<VisualDraw>();
 		draw.pencilInstance = pencil;
 		draw.feedback = feedback;
-		draw.symbols = new Texture2D[0];
-		draw.symbolsScore = new int[0];
-		draw.symbolsTimer = new float[0];
 		SymbolTables.Apply(draw);
 		draw.drawNow = true;
 		pencilCam.AddComponent<DrawingController>().inputPath = new List<Vector2>();
 		pencilCam.AddComponent<SymbolEditor>();
 		Make("Game", null).AddComponent<Game>();
 
-		// the developer tools
+		// the developer tools; the ease demo moves a GUI marker across the screen
 		GameObject ease = Make("EaseTypeDemo", null);
 		EaseTypeDemo demo = ease.AddComponent<EaseTypeDemo>();
-		demo.start = Make("EaseStart", ease.transform, -6, -4, 10).transform;
-		demo.end = Make("EaseEnd", ease.transform, 6, -4, 10).transform;
-		GameObject target = Make("EaseTarget", ease.transform, -6, -4, 10);
-		Shown(target, "EaseTarget");
+		demo.start = Make("EaseStart", ease.transform, 0.1f, 0.2f, 0).transform;
+		demo.end = Make("EaseEnd", ease.transform, 0.9f, 0.2f, 0).transform;
+		GameObject target = Make("EaseTarget", ease.transform, 0.1f, 0.2f, 0);
+		target.transform.localScale = new Vector3(0.05f, 0.05f, 1);
+		target.AddComponent<GUITexture>().texture = new Texture2D(4, 4) { name = "EaseTarget" };
 		demo.target = target.transform;
-		demo.easeType = iTween.EaseType.linear;
-		demo.time = 1;
+		demo.easeType = iTween.EaseType.easeInOutSine;
+		demo.time = 2;
 		GameObject anim = Make("TestAnimation", null, -8, -2, 10);
 		anim.AddComponent<Animation>();
 		anim.AddComponent<TestAnimation>().m_enemyName = "Lizard";
 		Shown(anim, "Lizard");
-		AudioSourceFactory factory = Make("AudioSourceFactory", null).AddComponent<AudioSourceFactory>();
-		factory.unusedItems = new List<AudioSource>();
-		factory.usedItems = new List<AudioSource>();
+		Make("AudioSourceFactory", null).AddComponent<AudioSourceFactory>();
 		GameObject soundTest = Make("SoundTest", null, 0, 0, 5);
 		SoundFX sound = Make("SoundFX", soundTest.transform).AddComponent<SoundFX>();
 		sound.clip = new AudioClip("TestSound", 0.5f);
