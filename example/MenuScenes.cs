@@ -145,8 +145,10 @@ public static class MenuScenes
 		rewards.SilverReward = Shown("SilverReward", rewards.gameObject, 480, 380, 200, 200, "SilverStar");
 		rewards.GoldenReward.AddComponent<EvenRewardPlaySound>();
 		rewards.SilverReward.AddComponent<EvenRewardPlaySound>();
-		rewards.FeedbackPopup = Shown("FeedbackPopup", rewards.gameObject, 480, 320, 500, 300, "FeedbackPanel", 2);
-		rewards.RatingPopup = Shown("RatingPopup", rewards.gameObject, 480, 320, 500, 300, "RatingPanel", 2);
+		rewards.FeedbackPopup = Make("FeedbackPopup", rewards.gameObject);
+		rewards.RatingPopup = Make("RatingPopup", rewards.gameObject);
+		Shown("Panel", rewards.FeedbackPopup, 480, 320, 500, 300, "FeedbackPanel", 2);
+		Shown("Panel", rewards.RatingPopup, 480, 320, 500, 300, "RatingPanel", 2);
 		Button<FeedbackPopup>("Facebook", rewards.FeedbackPopup, 480, 260, "FacebookButton").HitId = FeedbackPopup.FEEDBACK_POPUP_HITZONE.Facebook;
 		Button<FeedbackPopup>("Rating", rewards.RatingPopup, 480, 260, "RatingButton").HitId = FeedbackPopup.FEEDBACK_POPUP_HITZONE.Rating;
 		foreach (GameObject shown in new[] { rewards.Background, rewards.GoldenReward, rewards.SilverReward, rewards.FeedbackPopup, rewards.RatingPopup })

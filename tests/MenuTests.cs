@@ -1,5 +1,4 @@
 // Jobs J1-J10: the menu side, played through the example's typed commands.
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -128,6 +127,7 @@ public class MenuTests
 		Assert.Contains("screen: Rewards/FeedbackPopup/Facebook", popups[1]);
 		Assert.DoesNotContain("RatingPopup", popups[1]);
 		Assert.Contains("[url] https://www.facebook.com/", o);
+		Assert.DoesNotContain("GotoRating", o);
 		Assert.DoesNotContain("Rewards/", popups[2]);
 		Assert.Contains("ClickedFeedback\t1", File.ReadAllText(prefs));
 	}

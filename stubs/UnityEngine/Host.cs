@@ -260,7 +260,8 @@ namespace UnityEngine
 
 		static void RunInvokes()
 		{
-			var due = invokes.FindAll(i => i.frame < frameCount && now + 1e-6 >= i.due);
+			// a 0 s Invoke made during this frame's Update runs after it, before the next Update (BossEnemy pauses the move its waypoint starts so)
+			var due = invokes.FindAll(i => i.frame <= frameCount && now + 1e-6 >= i.due);
 			due.Sort((a, b) => a.due.CompareTo(b.due));
 			foreach (Invocation i in due)
 				if (invokes.Remove(i) && !i.owner.destroyed) Call(i.owner, i.method, null, false);
