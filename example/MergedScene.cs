@@ -439,6 +439,7 @@ public static class MergedScene
 		Waypoint bridge = Wp<Waypoint>("Bridge", path2, ref last, 6, 92, Ev(null, 2));
 		bridge.walkAudioEnabled = false;
 		Wp<Waypoint>("Exit2", path2, ref last, 6, 100).duration = 0.5f;
+		// the chapter's skip entry: CameraController starts there on a skip, a normal start counts as chapter 1
 		WaypointChapter skip2 = Make("Skip2", path2.transform, 6, 1.8f, 60).AddComponent<WaypointChapter>();
 		skip2.events = new[] { Ev(mesa, 3) };
 		skip2.nextWaypoint = entry2.nextWaypoint;

@@ -203,5 +203,7 @@ public static class Program
 			if (s.Length > 0)
 				Console.WriteLine("screen: " + PathOf(go.transform) + s);
 		}
+		foreach (var d in GUI.Drawn)
+			Console.WriteLine("screen: gui " + d.Key + " tap=" + Mathf.RoundToInt(d.Value.center.x) + "," + Mathf.RoundToInt(Screen.height - d.Value.center.y));
 	}
 }

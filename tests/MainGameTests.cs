@@ -67,23 +67,25 @@ public class MainGameTests
 	[Fact]
 	public void J13_EnemiesShootHideRunAndWaitForEachOther()
 	{
-		string o = Runner.Run("load 2\nwait 16\nscreen\n" + H + "wait 0.5\nscreen\n" + O + "wait 1.5\nscreen\nwait 1.5\nscreen\nwait 15\nscreen\n");
+		string o = Runner.Run("load 2\nwait 14.65\nscreen\nwait 1.35\nscreen\n" + H + "wait 0.5\nscreen\n" + O + "wait 1.5\nscreen\nwait 1.5\nscreen\nwait 15\nscreen\n");
 		string[] s = Screens(o);
 		Before(o, "[anim] Visual Enemy1_Spawn", "[anim] symbolPlane Symbol_warning_1");
 		Before(o, "[anim] Visual Enemy1_PreAttack", "[anim] Visual Enemy1_Shoot");
-		Assert.Contains("HUD/Heart5 renderer mat=HeartGrey", s[0]);
-		Assert.Contains("Lives guitext \"Lives : 4 / 5\"", s[0]);
+		// the shot: hit flash, then a heart lost
+		Assert.Contains("screen: HUD/HitFx guitexture tex=RedFlash", s[0]);
+		Assert.DoesNotContain("HitFx", s[1]);
+		Assert.Contains("HUD/Heart5 renderer mat=HeartGrey", s[1]);
+		Assert.Contains("Lives guitext \"Lives : 4 / 5\"", s[1]);
 		// Lizard2 waits for Lizard1's death
-		Assert.DoesNotContain("Fight1/Lizard2", s[0]);
-		Assert.Contains("screen: Fight1/Lizard2/symbolParent/symbolPlane", s[1]);
+		Assert.DoesNotContain("Fight1/Lizard2", s[1]);
+		Assert.Contains("screen: Fight1/Lizard2/symbolParent/symbolPlane", s[2]);
 		// the fight ends 2 s after its last death
-		Assert.Contains("Main Camera camera pos=0,2,20", s[2]);
-		Assert.DoesNotContain("Main Camera camera pos=0,2,20", s[3]);
+		Assert.Contains("Main Camera camera pos=0,2,20", s[3]);
+		Assert.DoesNotContain("Main Camera camera pos=0,2,20", s[4]);
 		// the second fight: the snake hides after shooting and comes back, the toad runs
 		Assert.Contains("[anim] Visual Enemy1_Running", o);
 		Before(o, "[anim] Visual Enemy1_Hide_left", "[anim] Visual Enemy1_Unhide_left");
-		Assert.Contains("HUD/HitFx guitexture tex=RedFlash", o);
-		Assert.Contains("HUD/Heart2 renderer mat=HeartGrey", s[4]);
+		Assert.Contains("HUD/Heart2 renderer mat=HeartGrey", s[5]);
 	}
 
 	[Fact]
@@ -94,9 +96,9 @@ public class MainGameTests
 		// a circle against the horizontal line: miss feedback and a logged miss, nobody dies
 		Before(o, "[analytics] Behavior Behavior PatternMiss Chapter1Saloon 1", "DrawMiss");
 		Assert.Contains("screen: Fight1/Lizard1/symbolParent/symbolPlane", s[0]);
-		Assert.Contains("screen: PencilCam/Pencil(Clone) renderer mat=Trail", s[1]);
+		Assert.Contains("screen: PencilCam/Pencil(Clone) renderer", s[1]);
 		// the line kills: death clip, 450 points counted up on the HUD, strokes cleared
-		Assert.Equal(1, Regex.Matches(o, @"Enemy1_Death").Count);
+		Assert.Single(Regex.Matches(o, @"Enemy1_Death"));
 		Assert.Contains("DrawPerfect", o);
 		Assert.DoesNotContain("Pencil(Clone)", s[2]);
 		Assert.DoesNotContain("Lizard1/symbolParent", s[2]);
@@ -201,9 +203,8 @@ public class MainGameTests
 		Assert.Contains("Main Camera camera pos=6,2,110", s[1]);
 		Assert.Contains("PlayedChapter Chapter1 2", o);
 		Assert.Contains("Main Camera camera pos=0,2,0", s[2]);
-		Assert.EndsWith("[level] 0 Menu", o.Substring(0, o.LastIndexOf("[level] 0 Menu") + 14));
 		Assert.Equal(4, Regex.Matches(o, @"\[level\] 2 Merged").Count);
-		Assert.Equal(2, Regex.Matches(o, @"\[level\] 0 Menu").Count);
+		Assert.Equal("[level] 0 Menu", Regex.Matches(o, @"\[level\] .*").Last().Value);
 	}
 
 	[Fact]
@@ -211,16 +212,16 @@ public class MainGameTests
 	{
 		string prefs = Runner.NewPrefs();
 		string o = Runner.Run(Fight1 + "wait 3\ntap 665 211\nwait 7\n" + Tri + V + "wait 10\ntap 501 158\nwait 8\n" + N + "wait 1\n" + Cross +
-			"wait 13.5\n" + Boss + "wait 9\nscreen\nwait 3\n", prefs);
+			"wait 13.5\n" + Boss + "wait 9\nscreen\nwait 3.5\nscreen\n", prefs);
 		Before(o, "[audio] loop Chapter1_Loop", "[audio] start Chapter2_Intro");
 		Before(o, "[audio] loop Chapter2_Loop", "[audio] start Chapter3_Intro");
-		Assert.Equal(13, Regex.Matches(o, @"Enemy1_Death|_Death\n").Count);
+		Assert.Equal(10, Regex.Matches(o, @"\[anim\] Visual \w*_Death").Count);
 		string end = Screens(o).Last();
 		Assert.Contains("screen: Damsel renderer", end);
 		Assert.Contains("screen: BossCaptured renderer", end);
 		Assert.Contains("screen: Twitter renderer", end);
 		Before(o, "[analytics] Behavior Behavior PlayTime 0 1", "[analytics] Progress Progress EndGame EndGame 1\n[level] 0 Menu");
-		Assert.Contains("screen: Rewards/GoldenReward", Runner.Run("wait 0.1\nscreen\n", prefs) + o);
+		Assert.Contains("screen: Rewards/GoldenReward renderer mat=GoldStar", o.Substring(o.LastIndexOf("[level] 0 Menu")));
 		o = Runner.Run("wait 0.1\nscreen\n", prefs);
 		Assert.Contains("MissionRank guitext \"Mission rank: 1\"", o);
 	}

@@ -47,8 +47,10 @@ public class MenuTests
 		string o = Runner.Run("frames 1\ntap 480 420\ntap 120 80\nscreen\n");
 		Assert.Contains("screen: ButtonGroup/Play", o);
 		Assert.DoesNotContain("MissionSelector/", o);
-		o = Runner.Run("frames 1\ntap 480 420\ntap 480 320\n");
-		Assert.Contains("[analytics] Progress Progress StartGame StartGame 0\n[level] 1 Loading", o);
+		o = Runner.Run("frames 1\ntap 480 420\ntap 480 320\nscreen\nframes 1\n");
+		Assert.Contains("screen: MissionSelector/LoadingSymbol", o);
+		Assert.Contains("[analytics] Progress Progress StartGame StartGame 0\n", o);
+		Assert.EndsWith("[level] 1 Loading\n", o);
 		// a 40-pixel swipe is not a tap
 		o = Runner.Run("frames 1\ntap 480 420\npress 460 320\nmove 500 320\nrelease\nframes 1\n");
 		Assert.DoesNotContain("StartGame", o);
@@ -59,7 +61,7 @@ public class MenuTests
 	{
 		string o = Runner.Run("load 1\nframes 1\nscreen\n" +
 			"event DrawingDemo ActivateTrail Pencil2\nevent DrawingDemo RemoveFromParent Pencil\nevent DrawingDemo SpawnEnemy\nevent DrawingDemo HideEnemy\nscreen\n" +
-			"event DrawingDemo DesactivateTrail Pencil2\nevent DrawingDemo RetrieveParent Pencil\nevent DrawingDemo KillEnemy\nevent DrawingDemo UnHideEnemy\nscreen\nframes 3\n");
+			"event DrawingDemo DesactivateTrail Pencil2\nevent DrawingDemo RetrieveParent Pencil\nevent DrawingDemo KillEnemy\nevent DrawingDemo UnHideEnemy\nscreen\nframes 4\n");
 		string[] screens = Screens(o);
 		Assert.Contains("screen: DrawingDemo/PencilHolder/Pencil2 renderer trail=off", screens[0]);
 		Assert.DoesNotContain("symbolPlane", screens[0]);
@@ -74,13 +76,16 @@ public class MenuTests
 		Assert.Contains("[anim] Visual Enemy1_Death", o);
 		Assert.Contains("screen: Enemy 1/Visual/parent_top/top renderer mat=Enemy1_top\n[analytics] Progress Progress Instruction Pre 0\n[level] 2 Merged", o);
 		Assert.Contains("[analytics] Progress Progress Instruction Post", o);
+		Assert.Contains("screen: Loading renderer mat=Spinner tex=Loading", Runner.Run("load 1\nframes 3\nscreen\n"));
 	}
 
 	[Fact]
 	public void J4_MenuButtonsLoadResetAndTweet()
 	{
-		Assert.Contains("Instruction LoadShop 0\n[level] 3 Shop", Runner.Run("frames 1\ntap 180 220\n"));
-		Assert.Contains("Instruction LoadIxsaRia 0\n[level] 4 IxsaRia", Runner.Run("frames 1\ntap 380 220\n"));
+		string o = Runner.Run("frames 1\ntap 180 220\nscreen\nframes 1\n");
+		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading\n", o);
+		Assert.Contains("[level] 3 Shop", o);
+		Assert.Contains("Instruction LoadIxsaRia 0\n[level] 4 IxsaRia", Runner.Run("frames 1\ntap 380 220\nframes 1\n"));
 		string prefs = Prefs("i EndGame 3\ni Item 2\ni DeathCount 7\nf PlayTime 99.5\ni ClickedRating 1\n");
 		string[] screens = Screens(Runner.Run("frames 1\ntap 780 220\nscreen\nload 0\nframes 1\nscreen\n", prefs));
 		Assert.DoesNotContain("ButtonGroup/Reset", screens[0]);

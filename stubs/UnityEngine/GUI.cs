@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine API: immediate-mode GUI (top-left origin) read from the host's mouse and typed text.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -34,9 +35,20 @@ namespace UnityEngine
 
 		internal static bool Clicked(Rect position) { return Input.GetMouseButtonUp(0) && position.Contains(Mouse()); }
 
-		public static bool Button(Rect position, string text) { return Clicked(position); }
-		public static void Label(Rect position, string text) { }
-		public static void Box(Rect position, string text) { }
+		// host side: what the OnGUI pass of the last frame drew (kind and text, rect)
+		static readonly List<KeyValuePair<string, Rect>> drawn = new List<KeyValuePair<string, Rect>>();
+		static float drawnAt = float.NaN;
+		public static List<KeyValuePair<string, Rect>> Drawn { get { if (drawnAt != Time.time) drawn.Clear(); return drawn; } }
+
+		internal static void Draw(string kind, string text, Rect position)
+		{
+			Drawn.Add(new KeyValuePair<string, Rect>(kind + " \"" + text + "\"", position));
+			drawnAt = Time.time;
+		}
+
+		public static bool Button(Rect position, string text) { Draw("button", text, position); return Clicked(position); }
+		public static void Label(Rect position, string text) { Draw("label", text, position); }
+		public static void Box(Rect position, string text) { Draw("box", text, position); }
 		public static string TextArea(Rect position, string text) { return TextField(position, text); }
 
 		static bool Focused(Rect position) { return focused.HasValue && focused.Value.Equals(position); }
@@ -53,6 +65,7 @@ namespace UnityEngine
 				text += typed;
 				typed = null;
 			}
+			Draw("textfield", text, position);
 			return text;
 		}
 	}
@@ -86,6 +99,7 @@ namespace UnityEngine
 			}
 			last = new Rect(cursor.x, cursor.y, w, h);
 			cursor.y += h;
+			GUI.Draw("button", text, last);
 			return GUI.Clicked(last);
 		}
 	}

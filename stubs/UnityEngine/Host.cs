@@ -34,7 +34,7 @@ namespace UnityEngine
 		internal static double now, levelLoadTime;
 		internal static int loadedLevel = -1;
 		internal static string loadedLevelName = "";
-		static int pendingLevel = -1;
+		static int pendingLevel = -1, pendingFrame;
 		static AsyncOperation pendingOp;
 
 		public static void AddScene(int index, string name, Action build) { scenes[index] = new KeyValuePair<string, Action>(name, build); }
@@ -81,6 +81,7 @@ namespace UnityEngine
 			}
 			pendingLevel = index;
 			pendingOp = op;
+			pendingFrame = frameCount + (op != null ? 1 : 0); // an async load shows the old scene one frame more
 		}
 
 		static void Load(int index)
@@ -132,7 +133,7 @@ namespace UnityEngine
 			Each("LateUpdate");
 			Each("OnGUI");
 			RunDestroys();
-			if (pendingLevel >= 0) Load(pendingLevel);
+			if (pendingLevel >= 0 && frameCount >= pendingFrame) Load(pendingLevel);
 		}
 
 		public static void EditFrame()
@@ -233,6 +234,7 @@ namespace UnityEngine
 			if (m != null)
 			{
 				Type p = m.GetParameters()[0].ParameterType;
+				if (p.IsEnum && arg != null && !p.IsInstanceOfType(arg)) arg = arg is string ? Enum.Parse(p, (string)arg, true) : Enum.ToObject(p, arg);
 				args = new[] { arg is IConvertible && !(arg is string) && p.IsPrimitive && !p.IsInstanceOfType(arg) ? Convert.ChangeType(arg, p) : arg };
 			}
 			else m = Find(b.GetType(), name, false);
