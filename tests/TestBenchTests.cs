@@ -122,5 +122,6 @@ public class TestBenchTests
 		Assert.Equal(new[] { "96", "208", "864", "96" }, x.Take(4));
 		Assert.NotEqual("208", x[4]);
 		Assert.Equal("208", x[5]);
+		Assert.Equal(new[] { "easeInOutSine", "easeInOutSine", "easeInOutSine", "easeInExpo", "easeInExpo", "easeInOutSine" }, All(o, "gui label \"(\\w+)\""));
 	}
 }
