@@ -161,6 +161,11 @@ public static class Program
 		return "tap=" + Mathf.RoundToInt(viewport.x * Screen.width) + "," + Mathf.RoundToInt(viewport.y * Screen.height);
 	}
 
+	static string Number(float f)
+	{
+		return f.ToString("0.00", CultureInfo.InvariantCulture);
+	}
+
 	static string Text(string s)
 	{
 		return " \"" + (s ?? "").Replace("\n", "\\n") + "\"";
@@ -186,17 +191,24 @@ public static class Program
 				if (r is TrailRenderer)
 					s += ((TrailRenderer)r).time > 0 ? " trail=on" : " trail=off";
 				if (m != null)
-					s += " mat=" + m.name + (m.mainTexture != null ? " tex=" + m.mainTexture.name : "") + (m.color.a < 1 ? " alpha=" + m.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "");
+					s += " mat=" + m.name + (m.mainTexture != null ? " tex=" + m.mainTexture.name : "") + (m.color.a < 1 ? " alpha=" + Number(m.color.a) : "");
 				Collider c = go.GetComponent<Collider>();
 				if (go.layer == 12 && c != null && c.enabled && main != null)
 					s += " " + Point(main.WorldToViewportPoint(go.transform.position));
+				MeshFilter filter = go.GetComponent<MeshFilter>();
+				if (filter != null && filter.mesh != null)
+					s += " mesh=" + filter.mesh.name;
+				if (m != null && m.mainTextureOffset != Vector2.zero)
+					s += " uv=" + Number(m.mainTextureOffset.x) + "," + Number(m.mainTextureOffset.y);
 			}
 			GUITexture gt = go.GetComponent<GUITexture>();
 			if (gt != null && gt.enabled)
 				s += " guitexture tex=" + (gt.texture != null ? gt.texture.name : "none") + " " + Point(go.transform.position);
+			if (gt != null && gt.enabled && gt.color.a != 0.5f)
+				s += " alpha=" + Number(gt.color.a);
 			GUIText text = go.GetComponent<GUIText>();
 			if (text != null && text.enabled)
-				s += " guitext" + Text(text.text) + " size=" + text.fontSize;
+				s += " guitext" + Text(text.text) + " size=" + text.fontSize + (text.color.a < 1 ? " alpha=" + Number(text.color.a) : "");
 			TextMesh mesh = go.GetComponent<TextMesh>();
 			if (mesh != null && r != null && r.enabled && r.isVisible)
 				s += " textmesh" + Text(mesh.text);

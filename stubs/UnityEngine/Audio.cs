@@ -41,7 +41,7 @@ namespace UnityEngine
 		public void Play(ulong delay)
 		{
 			if (clip == null) return;
-			playing = true;
+			awake = playing = true;
 			announced = false;
 			startTime = Time.time + delay / (float)AudioClip.frequency;
 			if (delay == 0) Announce();
