@@ -404,6 +404,9 @@ public static class MergedScene
 		snake.timeInPreAttack = 3;
 		snake.delayBeforeShoot = 5;
 		snake.hideAnimation = Enemy.HideAnimations.HideLeft;
+		// placed on a rock, marked to be snapped to the ground by the editor (`edit`), as the bridge waypoint below
+		snake.transform.position = new Vector3(4, 2, 46);
+		snake.lockToEnemyHeight = true;
 		EnemyStandard toad = Standard("Toad1", fight2, 12, 48, Enemy.PickSymbols.Triangle, enumVisual.Toad);
 		toad.moveStartWaypoint = Chain<ObjectWaypoint>("OW", Make("Toad1Path", null).transform, 2, new Vector3(9, 0, 46), new Vector3(7, 0, 44));
 		Waypoint corral = Wp<Waypoint>("Corral", path1, ref last, 4, 36, Ev(fight2, 0, fight2));
@@ -421,11 +424,13 @@ public static class MergedScene
 		WaypointChapter entry2 = Wp<WaypointChapter>("Entry2", path2, ref last, 6, 60, Ev(mesa, 3));
 		Transform fight3 = Make("Fight3", null, 6, 1, 86).transform;
 		HealthStandard rifle = MakeEnemy<HealthStandard>("Rifle1", fight3, 8, 86, Enemy.PickSymbols.Cross, "Riflezard");
+		rifle.visual = enumVisual.Riflezard;
 		EnemyChameleon cactus = MakeEnemy<EnemyChameleon>("Cactus", fight3, 4, 84, Enemy.PickSymbols.N, "Lizard");
 		cactus.meshOriginalVisual = sceneryMeshes;
 		cactus.alwaysShown = false;
 		cactus.visual = enumVisual.Lizard;
-		// only the disguise part shows before the spawn
+		cactus.originalVisual = EnemyChameleon.originalVisuals.Cactus2;
+		// the prefab renders only the disguise part (Start activates the whole visual again)
 		cactus.transform.FindChild("Visual/parent_top/top").GetComponent<Renderer>().enabled = false;
 		cactus.transform.FindChild("Visual/parent_bottom/bottom").GetComponent<Renderer>().enabled = false;
 		cactus.transform.FindChild("Visual/parent_middle/middle").GetComponent<Renderer>().sharedMaterial.name = "Cactus";
@@ -438,6 +443,8 @@ public static class MergedScene
 		reveal.lookAtTarget = Pickup<ScorePickable>("Bonus", Make("CanyonLedge", null).transform, 7.5f, 1.5f, 74, canyon, ambush).transform;
 		Waypoint bridge = Wp<Waypoint>("Bridge", path2, ref last, 6, 92, Ev(null, 2));
 		bridge.walkAudioEnabled = false;
+		bridge.transform.position = new Vector3(6, 2.3f, 92);
+		bridge.lockToCharacterHeight = true;
 		Wp<Waypoint>("Exit2", path2, ref last, 6, 100).duration = 0.5f;
 		// the chapter's skip entry: CameraController starts there on a skip, a normal start counts as chapter 1
 		WaypointChapter skip2 = Make("Skip2", path2.transform, 6, 1.8f, 60).AddComponent<WaypointChapter>();

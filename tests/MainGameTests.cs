@@ -55,8 +55,9 @@ public class MainGameTests
 	[Fact]
 	public void J12_ChapterImageAndMusic()
 	{
-		string o = Runner.Run("load 2\nwait 2\nscreen\nwait 3\n");
-		Assert.Contains("screen: HUD/Chapter guitexture tex=Chapter1", Screens(o)[0]);
+		string o = Runner.Run("load 2\nframes 1\nscreen\nwait 1.5\nscreen\nwait 3\nscreen\nwait 1\nscreen\nwait 2\nscreen\n");
+		// the image fades in from 1 s to 3 s and out from 5 s to 7 s
+		Assert.Equal(new[] { "0.00", "0.27", "1.00", "0.75", "0.00" }, Regex.Matches(o, "HUD/Chapter guitexture tex=Chapter1 tap=480,384 alpha=(.*)").Select(m => m.Groups[1].Value));
 		Before(o, "[audio] start Chapter1_Intro", "screen: PencilCam");
 		Before(o, "screen: PencilCam", "[audio] loop Chapter1_Loop");
 		o = Runner.Run("load 2\n" + Skip + "screen\n");
@@ -112,10 +113,9 @@ public class MainGameTests
 		string o = Runner.Run("load 2\n" + Skip + "wait 2\nscreen\nwait 3\nscreen\nwait 5\nscreen\n" + H + "wait 1\nscreen\n" + N + "wait 1\nscreen\n" + Cross + "wait 1\nscreen\n");
 		string[] s = Screens(o);
 		Assert.DoesNotContain("Cactus", s[0]);
-		// revealed as scenery: one part, no symbol
-		Assert.Contains("screen: Fight3/Cactus/Visual/parent_middle/middle renderer mat=Cactus", s[1]);
-		Assert.DoesNotContain("Cactus/Visual/parent_top", s[1]);
-		Assert.DoesNotContain("Cactus/symbolParent", s[1]);
+		// revealed as scenery: one part with the chosen mesh, no legs, effects nor symbol
+		Assert.Equal("screen: Fight3/Cactus/Visual/parent_middle/middle renderer mat=Cactus mesh=Cactus2", Regex.Match(s[1], "screen: Fight3/Cactus/.*").Value);
+		Assert.Single(Regex.Matches(s[1], "Fight3/Cactus/"));
 		Assert.Contains("screen: Fight3/Cactus/symbolParent/symbolPlane", s[2]);
 		Assert.Contains("screen: Fight3/Rifle1/symbolParent/symbolPlane", s[2]);
 		// one stroke of the cross kills nothing
@@ -241,17 +241,27 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J22_AnimationEventTargetsAndTestKeys()
+	public void J22_AnimationEventTargetsUvsMeshesAndTestKeys()
 	{
 		const string visual = "event Fight1/Lizard1/Visual ";
 		string o = Runner.Run("load 2\nwait 12\n" + visual + "Activate FX\n" + visual + "HideObject parent_top/top\nscreen\n" + visual + "ShowObject parent_top/top\n" +
-			visual + "Desactivate FX\n" + visual + "Fall FX/Bang_1A\n" + visual + "Resume\nframes 5\n" + visual + "GoToFrameAndStop 3\nscreen\nkey Alpha1\nkey Keypad4\n");
+			visual + "Desactivate FX\n" + visual + "Fall FX/Bang_1A\n" + visual + "Visible 1\n" + visual + "Resume\nframes 2\nscreen\nframes 2\nscreen\n" +
+			visual + "GoToFrameAndStop 7\n" + visual + "ChangeMesh_Top Shoot\nevent Fight1/Lizard2/Visual ChangeMesh_Top Shoot\n" + H + "wait 1\nscreen\nkey Alpha1\nkey Keypad4\n");
 		string[] s = Screens(o);
 		Assert.Contains("screen: Fight1/Lizard1/Visual/FX/Lizard renderer mat=Bang", s[0]);
 		Assert.Contains("screen: Fight1/Lizard1/Visual/FX/Bang_1A/Bang renderer", s[0]);
 		Assert.DoesNotContain("Lizard1/Visual/parent_top", s[0]);
 		Assert.Contains("screen: Fight1/Lizard1/Visual/parent_top/top", s[1]);
 		Assert.DoesNotContain("Lizard1/Visual/FX", s[1]);
+		// resumed, the sheet steps a frame every 0.06 s; then it stays on the frame asked (7 of 4 x 4)
+		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.25,0.75", s[1]);
+		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.50,0.75", s[2]);
+		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.50,0.50", s[3]);
+		// the top part's mesh by state and visual; the sky scrolls
+		Assert.Contains("screen: Fight1/Lizard1/Visual/parent_top/top renderer mat=Lizard mesh=Lizard_top_Shoot", s[3]);
+		Assert.Contains("screen: Fight1/Lizard2/Visual/parent_top/top renderer mat=Riflezard mesh=Riflezard_top_Shoot", s[3]);
+		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.18,0.00", s[0]);
+		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.21,0.00", s[3]);
 		Assert.Contains("[anim] Lizard Lizard_Spawn_Side", o);
 		Assert.Contains("[anim] Lizard Lizard_Unhide_left", o);
 		Assert.DoesNotContain("[error]", o);

@@ -105,6 +105,8 @@ public class TestBenchTests
 		Assert.Contains("[gizmos] Main Camera 12", o);
 		Assert.Contains("[gizmos] ObjectWaypoint 1 3", o);
 		Assert.Contains("[moved] ObjectWaypoint 2 0,-5.5,24", o);
+		// in the main game the lock-marked enemy and waypoint snap, the other enemies (Lizard1, Toad1, Rifle1 ...) stay
+		Assert.Equal(new[] { "Snake1 4,1,46", "Bridge 6,1.8,92" }, All(Runner.Run("load Merged\nedit\n"), @"\[moved\] ((\w+1|Bridge) .*)"));
 		Assert.Contains("[timeline] Main Camera 0 Linear \"Start ->\" bar=10,10,60,30", o);
 		string[] linear = All(o, "Main Camera 1 Linear \"[^\"]*\" bar=10,40,(\\d+),30");
 		Assert.Equal(new[] { "90", "91", "150", "150", "150", "150", "150" }, linear);
