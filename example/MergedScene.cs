@@ -5,8 +5,8 @@ using UnityEngine;
 
 public static class MergedScene
 {
-	static GameObject pencil, particles;
-	static GameObject[] feedback;
+	internal static GameObject pencil, particles;
+	internal static GameObject[] feedback;
 	static SoundWord soundWord;
 	static Mesh[] partMeshes, legMeshes, sceneryMeshes;
 
@@ -15,7 +15,7 @@ public static class MergedScene
 		Host.AddScene(2, "Merged", Build);
 	}
 
-	static GameObject Make(string name, Transform parent, float x = 0, float y = 0, float z = 0)
+	internal static GameObject Make(string name, Transform parent, float x = 0, float y = 0, float z = 0)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null)
@@ -29,7 +29,7 @@ public static class MergedScene
 		return new Texture2D(4, 4) { name = name };
 	}
 
-	static MeshRenderer Shown(GameObject go, string material, Texture texture = null, bool enabled = true)
+	internal static MeshRenderer Shown(GameObject go, string material, Texture texture = null, bool enabled = true)
 	{
 		MeshRenderer r = go.AddComponent<MeshRenderer>();
 		r.sharedMaterial = new Material { name = material, mainTexture = texture };
@@ -220,7 +220,8 @@ public static class MergedScene
 		return go.transform;
 	}
 
-	static void Prefabs()
+	// the prefab assets (pencil, feedbacks, sound word, sparks, part meshes), made once; the test bench uses them too
+	internal static void Prefabs()
 	{
 		if (pencil != null)
 			return;

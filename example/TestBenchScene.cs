@@ -5,52 +5,15 @@ using UnityEngine;
 
 public static class TestBenchScene
 {
-	static GameObject pencil;
-	static GameObject[] feedback;
-
 	public static void Register()
 	{
 		Host.AddScene(6, "TestBench", Build);
 	}
 
-	static GameObject Make(string name, Transform parent, float x = 0, float y = 0, float z = 0)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null)
-			go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(x, y, z);
-		return go;
-	}
-
-	static MeshRenderer Shown(GameObject go, string material, Texture texture = null)
-	{
-		MeshRenderer r = go.AddComponent<MeshRenderer>();
-		r.sharedMaterial = new Material { name = material, mainTexture = texture };
-		return r;
-	}
-
-	static void Prefabs()
-	{
-		if (pencil != null)
-			return;
-		pencil = Make("Pencil", null);
-		pencil.AddComponent<TrailRenderer>().sharedMaterial = new Material { name = "Trail" };
-		pencil.AddComponent<Pencil>();
-		Host.Asset(pencil);
-		string[] names = { "Miss", "Success", "Good", "Perfect" };
-		feedback = new GameObject[4];
-		for (int i = 0; i < 4; i++)
-		{
-			feedback[i] = Make(names[i], null);
-			Shown(feedback[i], "Feedback" + names[i]);
-			Host.Asset(feedback[i]);
-		}
-	}
-
 	// a legacy enemy: Animation, AudioSource, Drawing, "Label", "symbolParent/symbolPlane" and a blood effect
 	static T Legacy<T>(string name, float x, EnemyController.enumDifficulty difficulty, bool bench = true) where T : EnemyController
 	{
-		GameObject go = Make(name, null, x, 0, 0);
+		GameObject go = MergedScene.Make(name, null, x, 0, 0);
 		go.AddComponent<Animation>();
 		AudioSource source = go.AddComponent<AudioSource>();
 		source.clip = new AudioClip("EnemyShoot", 0.5f);
@@ -60,14 +23,14 @@ public static class TestBenchScene
 		enemy.testWithEditor = bench;
 		if (bench)
 			go.AddComponent<Drawing>();
-		GameObject label = Make("Label", go.transform, 0, 2, 0);
+		GameObject label = MergedScene.Make("Label", go.transform, 0, 2, 0);
 		label.AddComponent<TextMesh>();
-		Shown(label, "Label");
-		GameObject plane = Make("symbolPlane", Make("symbolParent", go.transform, 0, 1, 0).transform);
-		Shown(plane, "Symbol");
+		MergedScene.Shown(label, "Label");
+		GameObject plane = MergedScene.Make("symbolPlane", MergedScene.Make("symbolParent", go.transform, 0, 1, 0).transform);
+		MergedScene.Shown(plane, "Symbol");
 		plane.AddComponent<Animation>();
-		GameObject blood = Make("Blood", go.transform);
-		Shown(blood, "Blood");
+		GameObject blood = MergedScene.Make("Blood", go.transform);
+		MergedScene.Shown(blood, "Blood");
 		enemy.bloodEffect = blood;
 		return enemy;
 	}
@@ -85,7 +48,7 @@ public static class TestBenchScene
 
 	static void Build()
 	{
-		Prefabs();
+		MergedScene.Prefabs();
 		Texture2D black = new Texture2D(1, 1) { name = "Fade" };
 		black.SetPixel(0, 0, Color.black);
 
@@ -98,17 +61,17 @@ public static class TestBenchScene
 		threePlanes.initialColor = Color.white;
 		float y = 0.5f;
 		foreach (string part in new[] { "head", "chest", "bottom" })
-			Shown(Make(part, threePlanes.transform, 0, y -= 0.5f, 0), "Lizard_" + part);
+			MergedScene.Shown(MergedScene.Make(part, threePlanes.transform, 0, y -= 0.5f, 0), "Lizard_" + part);
 		Legacy<EnemyControllerStandard>("EnemyLizard", 2, EnemyController.enumDifficulty.VeryEasy).visual = EnemyControllerStandard.enumVisual.Lizard;
 		Legacy<EnemyControllerStandard>("EnemyVisual2", 6, EnemyController.enumDifficulty.Hard).visual = EnemyControllerStandard.enumVisual.Visual2;
 		EnemyControllerStandard compare = Legacy<EnemyControllerStandard>("EnemyToCompare", 10, EnemyController.enumDifficulty.Easy, false);
 		compare.missImportance = 6;
 		compare.percentageMultiplier = 1.5f;
 		compare.addNumber = 40;
-		Make("TestDrawingFiller", null).AddComponent<TestDrawingFiller>().m_ContainerPath = "TestSymbols";
+		MergedScene.Make("TestDrawingFiller", null).AddComponent<TestDrawingFiller>().m_ContainerPath = "TestSymbols";
 
 		// the timeline camera: shot 0 is the start pose, each later shot is reached as its timeline says
-		GameObject cam = Make("Main Camera", null);
+		GameObject cam = MergedScene.Make("Main Camera", null);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioSource>().playOnAwake = false;
@@ -128,72 +91,72 @@ public static class TestBenchScene
 			new Vector3(0, 6, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -6) };
 		master.m_CameraShotsRotation = new List<Quaternion> { Quaternion.identity, Quaternion.Euler(0, -25, 0), Quaternion.Euler(0, -45, 0),
 			Quaternion.Euler(20, 0, 0), Quaternion.identity, Quaternion.identity, Quaternion.identity };
-		GameObject fade = Make("Fade", null, 0.5f, 0.5f, 0);
+		GameObject fade = MergedScene.Make("Fade", null, 0.5f, 0.5f, 0);
 		fade.AddComponent<GUITexture>().texture = black;
 
 		// the drawing camera, with the symbol editor saving every finished drawing
-		GameObject pencilCam = Make("PencilCam", null, 0, 1, -10);
+		GameObject pencilCam = MergedScene.Make("PencilCam", null, 0, 1, -10);
 		pencilCam.AddComponent<Camera>();
 		VisualDraw draw = pencilCam.AddComponent<VisualDraw>();
-		draw.pencilInstance = pencil;
-		draw.feedback = feedback;
+		draw.pencilInstance = MergedScene.pencil;
+		draw.feedback = MergedScene.feedback;
 		SymbolTables.Apply(draw);
 		draw.drawNow = true;
 		pencilCam.AddComponent<DrawingController>().inputPath = new List<Vector2>();
 		pencilCam.AddComponent<SymbolEditor>();
-		Make("Game", null).AddComponent<Game>();
+		MergedScene.Make("Game", null).AddComponent<Game>();
 
 		// the developer tools; the ease demo moves a GUI marker across the screen
-		GameObject ease = Make("EaseTypeDemo", null);
+		GameObject ease = MergedScene.Make("EaseTypeDemo", null);
 		EaseTypeDemo demo = ease.AddComponent<EaseTypeDemo>();
-		demo.start = Make("EaseStart", ease.transform, 0.1f, 0.2f, 0).transform;
-		demo.end = Make("EaseEnd", ease.transform, 0.9f, 0.2f, 0).transform;
-		GameObject target = Make("EaseTarget", ease.transform, 0.1f, 0.2f, 0);
+		demo.start = MergedScene.Make("EaseStart", ease.transform, 0.1f, 0.2f, 0).transform;
+		demo.end = MergedScene.Make("EaseEnd", ease.transform, 0.9f, 0.2f, 0).transform;
+		GameObject target = MergedScene.Make("EaseTarget", ease.transform, 0.1f, 0.2f, 0);
 		target.transform.localScale = new Vector3(0.05f, 0.05f, 1);
 		target.AddComponent<GUITexture>().texture = new Texture2D(4, 4) { name = "EaseTarget" };
 		demo.target = target.transform;
 		demo.easeType = iTween.EaseType.easeInOutSine;
 		demo.time = 2;
-		GameObject anim = Make("TestAnimation", null, -8, -2, 10);
+		GameObject anim = MergedScene.Make("TestAnimation", null, -8, -2, 10);
 		anim.AddComponent<Animation>();
 		anim.AddComponent<TestAnimation>().m_enemyName = "Lizard";
-		Shown(anim, "Lizard");
-		Make("AudioSourceFactory", null).AddComponent<AudioSourceFactory>();
-		GameObject soundTest = Make("SoundTest", null, 0, 0, 5);
-		SoundFX sound = Make("SoundFX", soundTest.transform).AddComponent<SoundFX>();
+		MergedScene.Shown(anim, "Lizard");
+		MergedScene.Make("AudioSourceFactory", null).AddComponent<AudioSourceFactory>();
+		GameObject soundTest = MergedScene.Make("SoundTest", null, 0, 0, 5);
+		SoundFX sound = MergedScene.Make("SoundFX", soundTest.transform).AddComponent<SoundFX>();
 		sound.clip = new AudioClip("TestSound", 0.5f);
 		sound.target = soundTest.transform;
 		soundTest.AddComponent<SoundTest>().soundFX = sound;
 
 		// an object walking three waypoints; the middle one is marked to snap onto the ground
-		GameObject ground = Make("Ground", null, 0, -6, 20);
+		GameObject ground = MergedScene.Make("Ground", null, 0, -6, 20);
 		ground.transform.localScale = new Vector3(40, 1, 20);
 		ground.AddComponent<BoxCollider>();
-		ObjectWaypoint last = Make("ObjectWaypoint 3", null, 8, -5.5f, 24).AddComponent<ObjectWaypoint>();
-		ObjectWaypoint middle = Make("ObjectWaypoint 2", null, 0, -3, 24).AddComponent<ObjectWaypoint>();
+		ObjectWaypoint last = MergedScene.Make("ObjectWaypoint 3", null, 8, -5.5f, 24).AddComponent<ObjectWaypoint>();
+		ObjectWaypoint middle = MergedScene.Make("ObjectWaypoint 2", null, 0, -3, 24).AddComponent<ObjectWaypoint>();
 		middle.nextWaypoint = last;
 		middle.lockYPosition = true;
-		ObjectWaypoint first = Make("ObjectWaypoint 1", null, -8, -5.5f, 24).AddComponent<ObjectWaypoint>();
+		ObjectWaypoint first = MergedScene.Make("ObjectWaypoint 1", null, -8, -5.5f, 24).AddComponent<ObjectWaypoint>();
 		first.nextWaypoint = middle;
 		foreach (ObjectWaypoint w in new[] { first, middle, last })
 			w.moveSpeed = 8;
-		GameObject walker = Make("ObjectWaypointTest", null, -8, -5.5f, 20);
-		Shown(walker, "Crate");
+		GameObject walker = MergedScene.Make("ObjectWaypointTest", null, -8, -5.5f, 20);
+		MergedScene.Shown(walker, "Crate");
 		walker.AddComponent<ObjectWaypointTest>().startWaypoint = first;
 
-		GameObject visible = Make("isVisibleTest", null, -4, -2, 10);
-		Shown(visible, "Visible");
+		GameObject visible = MergedScene.Make("isVisibleTest", null, -4, -2, 10);
+		MergedScene.Shown(visible, "Visible");
 		visible.AddComponent<isVisibleTest>();
-		GameObject rotate = Make("Rotate", null, 0, -2, 10);
-		Shown(rotate, "Wheel");
+		GameObject rotate = MergedScene.Make("Rotate", null, 0, -2, 10);
+		MergedScene.Shown(rotate, "Wheel");
 		rotate.AddComponent<Rotate>().speed = new Vector3(0, 90, 0);
-		GameObject uvs = Make("UvsOffset", null, 4, -2, 10);
-		Shown(uvs, "Water");
+		GameObject uvs = MergedScene.Make("UvsOffset", null, 4, -2, 10);
+		MergedScene.Shown(uvs, "Water");
 		UvsOffset offset = uvs.AddComponent<UvsOffset>();
 		offset.m_speed = 1;
 		offset.m_direction = new Vector2(1, 0);
-		GameObject billboard = Make("Billboard", null, 8, -2, 10);
-		Shown(billboard, "Billboard");
+		GameObject billboard = MergedScene.Make("Billboard", null, 8, -2, 10);
+		MergedScene.Shown(billboard, "Billboard");
 		billboard.AddComponent<Billboard>();
 	}
 }
