@@ -161,6 +161,13 @@ public static class Program
 		return "tap=" + Mathf.RoundToInt(viewport.x * Screen.width) + "," + Mathf.RoundToInt(viewport.y * Screen.height);
 	}
 
+	// the world rotation in Euler degrees, where it isn't none
+	static string Rotation(Transform t)
+	{
+		Vector3 e = t.rotation.eulerAngles;
+		return t.rotation == Quaternion.identity ? "" : " rot=" + Mathf.RoundToInt(e.x) % 360 + "," + Mathf.RoundToInt(e.y) % 360 + "," + Mathf.RoundToInt(e.z) % 360;
+	}
+
 	static string Number(float f)
 	{
 		return f.ToString("0.00", CultureInfo.InvariantCulture);
@@ -182,7 +189,7 @@ public static class Program
 			string s = "";
 			Camera cam = go.GetComponent<Camera>();
 			if (cam != null && cam.enabled)
-				s += " camera pos=" + Mathf.RoundToInt(go.transform.position.x) + "," + Mathf.RoundToInt(go.transform.position.y) + "," + Mathf.RoundToInt(go.transform.position.z);
+				s += " camera pos=" + Mathf.RoundToInt(go.transform.position.x) + "," + Mathf.RoundToInt(go.transform.position.y) + "," + Mathf.RoundToInt(go.transform.position.z) + Rotation(go.transform);
 			Renderer r = go.GetComponent<Renderer>();
 			if (r != null && r.enabled && r.isVisible)
 			{
@@ -200,6 +207,7 @@ public static class Program
 					s += " mesh=" + filter.mesh.name;
 				if (m != null && m.mainTextureOffset != Vector2.zero)
 					s += " uv=" + Number(m.mainTextureOffset.x) + "," + Number(m.mainTextureOffset.y);
+				s += Rotation(go.transform);
 			}
 			GUITexture gt = go.GetComponent<GUITexture>();
 			if (gt != null && gt.enabled)

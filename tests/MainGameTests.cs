@@ -260,6 +260,9 @@ public class MainGameTests
 		// the top part's mesh by state and visual; the sky scrolls
 		Assert.Contains("screen: Fight1/Lizard1/Visual/parent_top/top renderer mat=Lizard mesh=Lizard_top_Shoot", s[3]);
 		Assert.Contains("screen: Fight1/Lizard2/Visual/parent_top/top renderer mat=Riflezard mesh=Riflezard_top_Shoot", s[3]);
+		// the symbol's billboard faces the camera: its rotation is the camera's turned half round
+		Assert.Contains("Main Camera camera pos=0,2,20 rot=5,0,0", s[0]);
+		Assert.Contains("screen: Fight1/Lizard1/symbolParent/symbolPlane renderer mat=Symbols tex=Symbol_Atlas uv=0.00,0.75 rot=355,180,0", s[0]);
 		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.18,0.00", s[0]);
 		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.21,0.00", s[3]);
 		Assert.Contains("[anim] Lizard Lizard_Spawn_Side", o);

@@ -83,7 +83,7 @@ public class MenuTests
 	public void J4_MenuButtonsLoadResetAndTweet()
 	{
 		string o = Runner.Run("frames 1\ntap 180 220\nscreen\nframes 1\n");
-		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading\n", o);
+		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading rot=0,0,3\n", o);
 		Assert.Contains("[level] 3 Shop", o);
 		Assert.Contains("Instruction LoadIxsaRia 0\n[level] 4 IxsaRia", Runner.Run("frames 1\ntap 380 220\nframes 1\n"));
 		string prefs = Prefs("i EndGame 3\ni Item 2\ni DeathCount 7\nf PlayTime 99.5\ni ClickedRating 1\n");
