@@ -33,7 +33,14 @@ namespace UnityEngine
 
 		internal static Vector2 Mouse() { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); }
 
-		internal static bool Clicked(Rect position) { return Input.GetMouseButtonUp(0) && position.Contains(Mouse()); }
+		static Vector2 pressedAt;
+
+		// a click is a press and a release both inside the control
+		internal static bool Clicked(Rect position)
+		{
+			if (Input.GetMouseButtonDown(0)) pressedAt = Mouse();
+			return Input.GetMouseButtonUp(0) && position.Contains(Mouse()) && position.Contains(pressedAt);
+		}
 
 		// host side: what the OnGUI pass of the last frame drew (kind and text, rect)
 		static readonly List<KeyValuePair<string, Rect>> drawn = new List<KeyValuePair<string, Rect>>();
