@@ -4,15 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
 	public class AnimationClip : Object { }
 
 	public class AnimationState
 	{
 		public string name;
 		public float length = 1f;
-		public WrapMode wrapMode;
 		internal bool enabled;
 		float baseTime, syncTime, m_speed = 1f;
 
@@ -26,7 +23,7 @@ namespace UnityEngine
 			{
 				if (!enabled) return baseTime;
 				float t = baseTime + (Time.time - syncTime) * m_speed;
-				if ((wrapMode == WrapMode.Default || wrapMode == WrapMode.Once) && (t >= length || t < 0))
+				if (t >= length || t < 0)
 				{
 					enabled = false;
 					baseTime = 0;
@@ -46,7 +43,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 		Dictionary<string, AnimationState> states;
 
 		internal override void OnHostCopy() { states = null; }
@@ -58,7 +54,7 @@ namespace UnityEngine
 				if (states == null) states = new Dictionary<string, AnimationState>();
 				AnimationState s;
 				if (!states.TryGetValue(name, out s))
-					states[name] = s = new AnimationState { name = name, wrapMode = wrapMode };
+					states[name] = s = new AnimationState { name = name };
 				return s;
 			}
 		}
@@ -71,8 +67,6 @@ namespace UnityEngine
 				return false;
 			}
 		}
-
-		public bool IsPlaying(string name) { return states != null && states.ContainsKey(name) && states[name].playing; }
 
 		public bool Play() { return Play(clip != null ? clip.name : "default"); }
 

@@ -23,10 +23,8 @@ namespace UnityEngine
 
 		public Keyframe[] keys
 		{
-			get { return (Keyframe[])m_keys.Clone(); }
 			set { m_keys = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(m_keys, (p, q) => p.time.CompareTo(q.time)); }
 		}
-		public int length { get { return m_keys.Length; } }
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static string dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
 
 		public static bool isPlaying { get { return !Host.editing; } }
-		public static int loadedLevel { get { return Host.loadedLevel; } }
 		public static string loadedLevelName { get { return Host.loadedLevelName; } }
 
 		public static void LoadLevel(int index) { Host.RequestLoad(index, null); }

@@ -11,10 +11,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	public enum Space { World, Self }
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public enum SystemLanguage { English = 10, French = 14 }
 
 	public enum KeyCode

@@ -70,12 +70,6 @@ namespace UnityEngine
 			return new Vector3((local.x / (half.x * k) + 1f) / 2f, (local.y / (half.y * k) + 1f) / 2f, local.z);
 		}
 
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
-
 		// some part of the box is in front of the camera and inside the view
 		internal bool Sees(Bounds b)
 		{

@@ -32,7 +32,6 @@ namespace UnityEngine
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
 
-		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return activeFlag && (tr.parentT == null || tr.parentT.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
@@ -117,8 +116,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.Send(this, methodName, value, true); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Host.Send(this, methodName, null, false); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }

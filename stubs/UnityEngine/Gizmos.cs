@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine("[log] " + (message == null ? "Null" : message.ToString())); }
 		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { Gizmos.Lines.Add(new[] { start, end }); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) { DrawLine(start, end); }
 	}

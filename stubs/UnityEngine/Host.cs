@@ -32,7 +32,6 @@ namespace UnityEngine
 		internal static bool editing;
 		internal static int frameCount;
 		internal static double now, levelLoadTime;
-		internal static int loadedLevel = -1;
 		internal static string loadedLevelName = "";
 		static int pendingLevel = -1, pendingFrame;
 		static AsyncOperation pendingOp;
@@ -98,7 +97,6 @@ namespace UnityEngine
 			invokes.Clear();
 			coroutines.Clear();
 			destroys.RemoveAll(d => d.Key.destroyed);
-			loadedLevel = index;
 			loadedLevelName = s.Key;
 			levelLoadTime = now;
 			Console.WriteLine("[level] " + index + " " + s.Key);

@@ -33,12 +33,10 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
 		public static float GetAxis(string axisName)
 		{
-			if (axisName == "Mouse X") return delta.x * 0.1f;
 			if (axisName == "Mouse Y") return delta.y * 0.1f;
 			return 0f;
 		}

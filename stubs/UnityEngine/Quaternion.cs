@@ -47,7 +47,6 @@ namespace UnityEngine
 				const double r = 180.0 / Math.PI;
 				return new Vector3(Positive(ex * r), Positive(ey * r), Positive(ez * r));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Positive(double a)
@@ -129,7 +128,7 @@ namespace UnityEngine
 			return Normalized(new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb));
 		}
 
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
@@ -141,11 +140,6 @@ namespace UnityEngine
 			float n = Dot(q, q);
 			if (n == 0f) return q;
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			return (float)Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
 		}
 
 		public static Quaternion operator *(Quaternion l, Quaternion r)

@@ -3,10 +3,7 @@ namespace UnityEngine
 {
 	public static partial class Random
 	{
-		static int s_seed = 12345;
-		static System.Random s_rng = new System.Random(s_seed);
-
-		public static int seed { get { return s_seed; } set { s_seed = value; s_rng = new System.Random(value); } }
+		static readonly System.Random s_rng = new System.Random(12345);
 
 		// In [0, 1], both ends included as in Unity.
 		public static float value { get { return s_rng.Next(0x1000001) / 16777216f; } }

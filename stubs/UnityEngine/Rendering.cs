@@ -21,7 +21,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
 		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 
@@ -165,7 +164,7 @@ namespace UnityEngine
 		}
 
 		// the transform's position is the viewport point of the centre, localScale the viewport size
-		internal virtual Rect ScreenRect()
+		Rect ScreenRect()
 		{
 			Vector3 p = transform.position, s = transform.localScale;
 			float w = Screen.width, h = Screen.height;
@@ -177,13 +176,6 @@ namespace UnityEngine
 	{
 		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
-
-		internal override Rect ScreenRect()
-		{
-			Rect r = base.ScreenRect();
-			return new Rect(r.x + pixelInset.x, r.y + pixelInset.y, r.width + pixelInset.width, r.height + pixelInset.height);
-		}
 	}
 
 	public class GUIText : GUIElement
