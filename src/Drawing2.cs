@@ -609,7 +609,7 @@ public class Drawing2 : MonoBehaviour {
 			if (choisie != -1) {
 				number = 0;
 			if (bossEnemy.currentPhase == 1) {
-					foreach (float score2 in bossEnemy.scorePhase1) {
+					foreach (float score2 in bossEnemy.scorePhase1.ToArray()) {
 								if (bossEnemy.scorePhase1[number] != -1) {
 									bossEnemy.scorePhase1[number] = 1;
 									}
@@ -617,7 +617,7 @@ public class Drawing2 : MonoBehaviour {
 							}
 					}
 			if (bossEnemy.currentPhase == 2) {
-					foreach (float score3 in bossEnemy.scorePhase2) {
+					foreach (float score3 in bossEnemy.scorePhase2.ToArray()) {
 
 							if (bossEnemy.scorePhase2[number] != -1) {
 									bossEnemy.scorePhase2[number] = 1;
@@ -626,7 +626,7 @@ public class Drawing2 : MonoBehaviour {
 							}
 					}
 			if (bossEnemy.currentPhase == 3) {
-					foreach (float score5 in bossEnemy.scorePhase3) {
+					foreach (float score5 in bossEnemy.scorePhase3.ToArray()) {
 							if (bossEnemy.scorePhase3[number] != -1) {
 									bossEnemy.scorePhase3[number] = 1;
 									}

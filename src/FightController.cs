@@ -419,7 +419,7 @@ public class FightController : MonoBehaviour
         {
             BossEnemy bossEnemy = enemy.GetComponent<BossEnemy>();
             cptTab = 0;
-            foreach (float score in bossEnemy.scorePhase1)
+            foreach (float score in bossEnemy.scorePhase1.ToArray())
             {
                 if (bossEnemy.scorePhase1[cptTab] != -1)
                 {
@@ -428,7 +428,7 @@ public class FightController : MonoBehaviour
                 cptTab++;
             }
             cptTab = 0;
-            foreach (float score in bossEnemy.scorePhase2)
+            foreach (float score in bossEnemy.scorePhase2.ToArray())
             {
                 if (bossEnemy.scorePhase2[cptTab] != -1)
                 {
@@ -437,7 +437,7 @@ public class FightController : MonoBehaviour
                 cptTab++;
             }
             cptTab = 0;
-            foreach (float score in bossEnemy.scorePhase3)
+            foreach (float score in bossEnemy.scorePhase3.ToArray())
             {
                 if (bossEnemy.scorePhase3[cptTab] != -1)
                 {

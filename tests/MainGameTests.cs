@@ -154,6 +154,15 @@ public class MainGameTests
 	}
 
 	[Fact]
+	public void BossMissLeavesTheNextDrawingToScore()
+	{
+		// a wrong shape on the boss is a miss, and the square drawn next still hits it
+		string o = Runner.Run("load 2\n" + Skip + Skip + "wait 7.5\n" + O + "wait 1.5\n" + Sq + "wait 2\n");
+		Before(o, "PatternMiss Chapter3Arena 1", "[audio] Main Camera Gunshot\n[anim] Visual Boss_hit1");
+		Assert.Single(Regex.Matches(o, "PatternMiss"));
+	}
+
+	[Fact]
 	public void J17_PotionAndBonus()
 	{
 		string o = Runner.Run(Fight1 + "wait 3\nscreen\ntap 665 211\nframes 1\nscreen\n");
@@ -232,7 +241,7 @@ public class MainGameTests
 		string o = Runner.Run("load 2\nwait 0.2\nevent Windmill play 0.5\nwait 1\nevent Windmill stop\nwait 10.3\n" + H + "wait 0.5\nscreen\nwait 3\nscreen\nwait 3\n");
 		string[] s = Screens(o);
 		Assert.Contains("[audio] Audio Source 1 Wind", o);
-		Assert.Contains("[audio] Windmill WindmillCreak", o);
+		Before(o, "[audio] Windmill WindmillCreak", "[audio] Windmill stop");
 		Assert.Contains("[audio] Audio Source 2 EnemySpawn", o);
 		// sources go back to the pool and are used again
 		Assert.Matches(@"\[audio\] Audio Source 1 (?!Wind)", o);

@@ -192,7 +192,7 @@ public class MenuTests
 	public void J9_ShopShowsPricesAndTheRegisterForm()
 	{
 		string o = Runner.Run("frames 1\ntap 180 220\nframes 1\nscreen\ntap 480 440\nscreen\n" +
-			"tap 480 295\ntype me@example.com\ntap 515 175\ntap 800 80\ntap 160 80\nscreen\nwait 2\ntap 120 80\n", Prefs("i Item 2\ni EndGame 4\ni ShopEnter 2\n"));
+			"tap 480 295\n" + string.Concat(Enumerable.Repeat("key Backspace\n", 11)) + "type me@example.com\ntap 515 175\ntap 800 80\ntap 160 80\nscreen\nwait 2\ntap 120 80\n", Prefs("i Item 2\ni EndGame 4\ni ShopEnter 2\n"));
 		Assert.Contains("[analytics] Behavior Behavior Shop Enter 3", o);
 		string[] screens = Screens(o);
 		Assert.Contains("screen: Main/Labels/Label1/Score guitext \"1.99$\"", screens[0]);
@@ -201,11 +201,11 @@ public class MenuTests
 		Assert.Contains("[analytics] Behavior Behavior Buy_4 Item2_2 2\n[analytics] Behavior Behavior BuyTime min0 0", o);
 		Assert.Contains("screen: PopupScreen/ScoreShadow guitext \"Hey y'all!", screens[1]);
 		Assert.DoesNotContain("Main/", screens[1]);
-		Assert.Contains("[log] Your e-mailme@example.com", o);
+		Assert.Contains("[log] me@example.com", o);
 		Assert.Contains("[url] https://community.example/draw-game", o);
 		Assert.Contains("screen: Main/Items/Item2", screens[2]);
 		Assert.DoesNotContain("PopupScreen/", screens[2]);
-		Assert.Contains("[analytics] Behavior Behavior Shop Exit 2\n[level] 0 Menu", o);
+		Assert.Contains("[analytics] Behavior Behavior Shop Exit 3\n[level] 0 Menu", o);
 	}
 
 	[Fact]

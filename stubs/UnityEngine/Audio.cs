@@ -48,7 +48,11 @@ namespace UnityEngine
 			else if (!waiting.Contains(this)) waiting.Add(this);
 		}
 
-		public void Stop() { playing = false; }
+		public void Stop()
+		{
+			if (isPlaying) Console.WriteLine("[audio] " + gameObject.name + " stop");
+			playing = false;
+		}
 
 		void Announce()
 		{

@@ -72,6 +72,8 @@ namespace UnityEngine
 				text += typed;
 				typed = null;
 			}
+			if (Focused(position) && Input.GetKeyDown(KeyCode.Backspace) && text.Length > 0)
+				text = text.Substring(0, text.Length - 1);
 			Draw("textfield", text, position);
 			return text;
 		}
