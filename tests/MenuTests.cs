@@ -47,7 +47,7 @@ public class MenuTests
 		string o = Runner.Run("frames 1\ntap 480 420\ntap 120 80\nscreen\n");
 		Assert.Contains("screen: ButtonGroup/Play", o);
 		Assert.DoesNotContain("MissionSelector/", o);
-		o = Runner.Run("frames 1\ntap 480 420\ntap 480 320\nscreen\nframes 1\n");
+		o = Runner.Run("frames 1\ntap 480 420\ntap 480 320\nscreen\nframes 2\n");
 		Assert.Contains("screen: MissionSelector/LoadingSymbol", o);
 		Assert.Contains("[analytics] Progress Progress StartGame StartGame 0\n", o);
 		Assert.EndsWith("[level] 1 Loading\n", o);
@@ -61,7 +61,7 @@ public class MenuTests
 	{
 		string o = Runner.Run("load 1\nframes 1\nscreen\n" +
 			"event DrawingDemo ActivateTrail Pencil2\nevent DrawingDemo RemoveFromParent Pencil\nevent DrawingDemo SpawnEnemy\nevent DrawingDemo HideEnemy\nscreen\n" +
-			"event DrawingDemo DesactivateTrail Pencil2\nevent DrawingDemo RetrieveParent Pencil\nevent DrawingDemo KillEnemy\nevent DrawingDemo UnHideEnemy\nscreen\nframes 4\n");
+			"event DrawingDemo DesactivateTrail Pencil2\nevent DrawingDemo RetrieveParent Pencil\nevent DrawingDemo KillEnemy\nevent DrawingDemo UnHideEnemy\nscreen\nframes 5\n");
 		string[] screens = Screens(o);
 		Assert.Contains("screen: DrawingDemo/PencilHolder/Pencil2 renderer trail=off", screens[0]);
 		Assert.DoesNotContain("symbolPlane", screens[0]);
@@ -76,16 +76,17 @@ public class MenuTests
 		Assert.Contains("[anim] Visual Enemy1_Death", o);
 		Assert.Contains("screen: Enemy 1/Visual/parent_top/top renderer mat=Enemy1_top\n[analytics] Progress Progress Instruction Pre 0\n[level] 2 Merged", o);
 		Assert.Contains("[analytics] Progress Progress Instruction Post", o);
-		Assert.Contains("screen: Loading renderer mat=Spinner tex=Loading", Runner.Run("load 1\nframes 3\nscreen\n"));
+		// the spinner shows after 0.1 s and turns while the game loads
+		Assert.Contains("screen: Loading renderer mat=Spinner tex=Loading rot=0,0,3\n", Runner.Run("load 1\nframes 4\nscreen\n"));
 	}
 
 	[Fact]
 	public void J4_MenuButtonsLoadResetAndTweet()
 	{
-		string o = Runner.Run("frames 1\ntap 180 220\nscreen\nframes 1\n");
+		string o = Runner.Run("frames 1\ntap 180 220\nscreen\nframes 2\n");
 		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading rot=0,0,3\n", o);
 		Assert.Contains("[level] 3 Shop", o);
-		Assert.Contains("Instruction LoadIxsaRia 0\n[level] 4 IxsaRia", Runner.Run("frames 1\ntap 380 220\nframes 1\n"));
+		Assert.Contains("Instruction LoadIxsaRia 0\n[level] 4 IxsaRia", Runner.Run("frames 1\ntap 380 220\nframes 2\n"));
 		string prefs = Prefs("i EndGame 3\ni Item 2\ni DeathCount 7\nf PlayTime 99.5\ni ClickedRating 1\n");
 		string[] screens = Screens(Runner.Run("frames 1\ntap 780 220\nscreen\nload 0\nframes 1\nscreen\n", prefs));
 		Assert.DoesNotContain("ButtonGroup/Reset", screens[0]);
@@ -191,7 +192,7 @@ public class MenuTests
 	[Fact]
 	public void J9_ShopShowsPricesAndTheRegisterForm()
 	{
-		string o = Runner.Run("frames 1\ntap 180 220\nframes 1\nscreen\ntap 480 440\nscreen\n" +
+		string o = Runner.Run("frames 1\ntap 180 220\nframes 2\nscreen\ntap 480 440\nscreen\n" +
 			"tap 480 295\n" + string.Concat(Enumerable.Repeat("key Backspace\n", 11)) + "type me@example.com\ntap 515 175\ntap 800 80\ntap 160 80\nscreen\nwait 2\ntap 120 80\n", Prefs("i Item 2\ni EndGame 4\ni ShopEnter 2\n"));
 		Assert.Contains("[analytics] Behavior Behavior Shop Enter 3", o);
 		string[] screens = Screens(o);
@@ -211,7 +212,7 @@ public class MenuTests
 	[Fact]
 	public void J10_CrossPromotionCountsClicks()
 	{
-		string o = Runner.Run("frames 1\ntap 380 220\nframes 1\ntap 240 380\ntap 480 380\ntap 720 380\ntap 120 80\n");
+		string o = Runner.Run("frames 1\ntap 380 220\nframes 2\ntap 240 380\ntap 480 380\ntap 720 380\ntap 120 80\n");
 		Assert.Contains("[level] 4 IxsaRia\n[analytics] Behavior Behavior IxsaRia Enter 1", o);
 		Assert.Contains("IxsaRia NunClicked 1\n[url] market://details?id=com.example.NunAttack", o);
 		Assert.Contains("IxsaRia SpaceShooterClicked 2\n[url] market://details?id=com.example.android.SpaceShooter", o);

@@ -80,7 +80,7 @@ namespace UnityEngine
 			}
 			pendingLevel = index;
 			pendingOp = op;
-			pendingFrame = frameCount + (op != null ? 1 : 0); // an async load shows the old scene one frame more
+			pendingFrame = frameCount + (op != null ? 2 : 0); // an async load shows the old scene two frames more
 		}
 
 		static void Load(int index)
