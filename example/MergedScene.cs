@@ -116,6 +116,17 @@ public static class MergedScene
 		return w;
 	}
 
+	// the chapter's skip entry, where the entry stands: CameraController starts there on a skip, a normal start counts as chapter 1
+	static WaypointChapter Skip(string name, CameraPath path, WaypointChapter entry, Transform look, int chapter)
+	{
+		Vector3 p = entry.transform.localPosition;
+		WaypointChapter skip = Make(name, path.transform, p.x, p.y, p.z).AddComponent<WaypointChapter>();
+		skip.events = new[] { Ev(look, 3) };
+		skip.nextWaypoint = entry.nextWaypoint;
+		entry.chapter = skip.chapter = chapter;
+		return skip;
+	}
+
 	static T Chain<T>(string name, Transform parent, float speed, params Vector3[] points) where T : ObjectWaypoint
 	{
 		T first = null, last = null;
@@ -447,10 +458,7 @@ public static class MergedScene
 		bridge.transform.position = new Vector3(6, 2.3f, 92);
 		bridge.lockToCharacterHeight = true;
 		Wp<Waypoint>("Exit2", path2, ref last, 6, 100).duration = 0.5f;
-		// the chapter's skip entry: CameraController starts there on a skip, a normal start counts as chapter 1
-		WaypointChapter skip2 = Make("Skip2", path2.transform, 6, 1.8f, 60).AddComponent<WaypointChapter>();
-		skip2.events = new[] { Ev(mesa, 3) };
-		skip2.nextWaypoint = entry2.nextWaypoint;
+		WaypointChapter skip2 = Skip("Skip2", path2, entry2, mesa, 2);
 
 		// chapter 3: the boss and its waves, then the end
 		CameraPath path3 = Make("Chapter3", null).AddComponent<CameraPath>();
@@ -513,13 +521,7 @@ public static class MergedScene
 		twitter.gameObject.AddComponent<BoxCollider>();
 		twitter.gameObject.AddComponent<loadingManager>().PickerID = 6;
 		end.mTwitter = twitter.gameObject;
-		WaypointChapter skip3 = Make("Skip3", path3.transform, 6, 1.8f, 110).AddComponent<WaypointChapter>();
-		skip3.events = new[] { Ev(mine, 3) };
-		skip3.nextWaypoint = entry3.nextWaypoint;
-		foreach (WaypointChapter w in new[] { entry2, skip2 })
-			w.chapter = 2;
-		foreach (WaypointChapter w in new[] { entry3, skip3 })
-			w.chapter = 3;
+		WaypointChapter skip3 = Skip("Skip3", path3, entry3, mine, 3);
 
 		rig.startPath = path1;
 		rig.chapter2 = path2;

@@ -191,7 +191,8 @@ public static class Program
 			if (cam != null && cam.enabled)
 				s += " camera pos=" + Mathf.RoundToInt(go.transform.position.x) + "," + Mathf.RoundToInt(go.transform.position.y) + "," + Mathf.RoundToInt(go.transform.position.z) + Rotation(go.transform);
 			Renderer r = go.GetComponent<Renderer>();
-			if (r != null && r.enabled && r.isVisible)
+			bool visible = r != null && r.enabled && r.isVisible;
+			if (visible)
 			{
 				Material m = r.sharedMaterial;
 				s += " renderer";
@@ -218,7 +219,7 @@ public static class Program
 			if (text != null && text.enabled)
 				s += " guitext" + Text(text.text) + " size=" + text.fontSize + (text.color.a < 1 ? " alpha=" + Number(text.color.a) : "");
 			TextMesh mesh = go.GetComponent<TextMesh>();
-			if (mesh != null && r != null && r.enabled && r.isVisible)
+			if (mesh != null && visible)
 				s += " textmesh" + Text(mesh.text);
 			if (s.Length > 0)
 				Console.WriteLine("screen: " + PathOf(go.transform) + s);

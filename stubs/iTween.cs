@@ -43,10 +43,7 @@ public class iTween : MonoBehaviour
 	public static void PunchScale(GameObject target, Hashtable args) { Launch(target, args, Kind.Punch); }
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Fade); }
 
-	public static void Stop()
-	{
-		foreach (iTween t in Live(null)) t.Remove();
-	}
+	public static void Stop() { Stop(null); }
 
 	public static void Stop(GameObject target)
 	{
@@ -161,18 +158,17 @@ public class iTween : MonoBehaviour
 
 	void Apply(float e)
 	{
+		Vector3 v = from + (to - from) * e;
 		switch (kind)
 		{
 			case Kind.Move:
-				Vector3 p = from + (to - from) * e;
-				if (IsLocal) transform.localPosition = p; else transform.position = p;
+				if (IsLocal) transform.localPosition = v; else transform.position = v;
 				break;
 			case Kind.Rotate:
-				Vector3 r = from + (to - from) * e;
-				if (IsLocal) transform.localRotation = Quaternion.Euler(r); else transform.rotation = Quaternion.Euler(r);
+				if (IsLocal) transform.localRotation = Quaternion.Euler(v); else transform.rotation = Quaternion.Euler(v);
 				break;
 			case Kind.Scale:
-				transform.localScale = from + (to - from) * e;
+				transform.localScale = v;
 				break;
 			case Kind.Shake:
 				Offset(e >= 1f ? Vector3.zero : new Vector3(

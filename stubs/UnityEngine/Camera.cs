@@ -30,7 +30,7 @@ namespace UnityEngine
 		{
 			List<Camera> list = new List<Camera>();
 			foreach (Camera c in (Camera[])FindObjectsOfType(typeof(Camera)))
-				if (c.enabled && c.gameObject.activeInHierarchy) list.Add(c);
+				if (c.enabled) list.Add(c);
 			return list;
 		}
 

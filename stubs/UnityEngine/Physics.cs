@@ -14,7 +14,6 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point;
-		public Vector3 normal;
 	}
 
 	public class Collision
@@ -70,9 +69,8 @@ namespace UnityEngine
 	{
 		public bool useGravity = true;
 		public bool isKinematic;
-		public Vector3 angularVelocity;
 
-		public void AddTorque(Vector3 torque) { angularVelocity += torque; }
+		public void AddTorque(Vector3 torque) { }
 	}
 
 	public static class Physics
@@ -90,7 +88,7 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in (Collider[])Object.FindObjectsOfType(typeof(Collider)))
 			{
-				if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float t = c.Enter(ray);
 				if (t < 0 || t > distance || (found && t >= hitInfo.distance)) continue;
 				found = true;

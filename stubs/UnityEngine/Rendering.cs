@@ -33,7 +33,6 @@ namespace UnityEngine
 		}
 
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); }
-		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 
 		public byte[] EncodeToPNG()
