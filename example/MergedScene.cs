@@ -442,10 +442,6 @@ public static class MergedScene
 		cactus.alwaysShown = false;
 		cactus.visual = enumVisual.Lizard;
 		cactus.originalVisual = EnemyChameleon.originalVisuals.Cactus2;
-		// the prefab renders only the disguise part (Start activates the whole visual again)
-		cactus.transform.FindChild("Visual/parent_top/top").GetComponent<Renderer>().enabled = false;
-		cactus.transform.FindChild("Visual/parent_bottom/bottom").GetComponent<Renderer>().enabled = false;
-		cactus.transform.FindChild("Visual/parent_middle/middle").GetComponent<Renderer>().sharedMaterial.name = "Cactus";
 		Waypoint.WaypointEvent reveal = Ev(null, 4);
 		reveal.CameleonToActivate = cactus;
 		Waypoint canyon = Wp<Waypoint>("Canyon", path2, ref last, 6, 70, reveal);

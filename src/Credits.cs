@@ -235,15 +235,15 @@ public class Credits : MonoBehaviour {
 		
 		scrollSpeedAutomatic = scrollSpeedAutomaticMaximum;
 		
-		if( transform.position.y > -100 ) {
+		if( _camera.transform.position.y > -100 ) {
 			// Eases in near the top: at y = -50 speed is half the maximum, never under one eighth.
-			scrollSpeedAutomatic = -transform.position.y/100 * scrollSpeedAutomaticMaximum;
+			scrollSpeedAutomatic = -_camera.transform.position.y/100 * scrollSpeedAutomaticMaximum;
 			scrollSpeedAutomatic = Mathf.Clamp( scrollSpeedAutomatic, scrollSpeedAutomaticMaximum/8, scrollSpeedAutomaticMaximum );
 		}
 		
-		if( transform.position.y < cameraEndPositionY + 100 ) {
+		if( _camera.transform.position.y < cameraEndPositionY + 100 ) {
 			// Eases out over the last 100 units before the end with the same one-eighth floor.
-			scrollSpeedAutomatic = (transform.position.y - cameraEndPositionY)/100 * scrollSpeedAutomaticMaximum;
+			scrollSpeedAutomatic = (_camera.transform.position.y - cameraEndPositionY)/100 * scrollSpeedAutomaticMaximum;
 			scrollSpeedAutomatic = Mathf.Clamp( scrollSpeedAutomatic, scrollSpeedAutomaticMaximum/8, scrollSpeedAutomaticMaximum );
 		}
 		

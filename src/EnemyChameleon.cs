@@ -57,9 +57,9 @@ public class EnemyChameleon : EnemyStandard
             // the visual root is left fully active.
             animator.Activate("parent_middle/middle");
             transform.FindChild("Visual/parent_middle/middle").transform.GetComponent<MeshFilter>().mesh = meshOriginalVisual[meshID];
+            visualContainer.SetActiveRecursively(true);
             transform.FindChild("Visual/parent_top/top").gameObject.active = false;
             transform.FindChild("Visual/parent_bottom/bottom").gameObject.active = false;
-            visualContainer.SetActiveRecursively(true);
             transform.FindChild("Visual/Legs").gameObject.SetActiveRecursively(false);
             childPlane.gameObject.active = false;
 

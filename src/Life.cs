@@ -37,12 +37,14 @@ public class Life : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Gives back the heart lost last; nothing happens at full life or once dead.
+	/// Gives back the heart lost last, to the hearts and the lives label; nothing happens at full
+	/// life or once dead.
 	/// </summary>
 	public void regenerate() {
 		if (currentLife > 0 && currentLife < MAX_LIFE) {
 			HUD.instance.addHeart(currentLife);
 			currentLife++;
+			Game.lives++;
 		}
 	}
 

@@ -78,7 +78,7 @@ public class loadingManager : Pickable
 			GoogleAnalyticsHelper.LogEvent( "Behavior", "Behavior",  "Twitter" ,  "Click" ,  1 );
 			
 			//PostOnTwitter
-			int randomFrase = Random.Range(0,3);
+			int randomFrase = Random.Range(0,4);
 			string[] frases = {"Hey mates, take a look at that new cool mobile game #DrawCowboy " +
 			"http://short.example/game", 
 			"Having a blast playing #DrawCowboy you guys should give it a try " +

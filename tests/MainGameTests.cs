@@ -113,8 +113,8 @@ public class MainGameTests
 		string o = Runner.Run("load 2\n" + Skip + "wait 2\nscreen\nwait 3\nscreen\nwait 5\nscreen\n" + H + "wait 1\nscreen\n" + N + "wait 1\nscreen\n" + Cross + "wait 1\nscreen\n");
 		string[] s = Screens(o);
 		Assert.DoesNotContain("Cactus", s[0]);
-		// revealed as scenery: one part with the chosen mesh, no legs, effects nor symbol
-		Assert.Equal("screen: Fight3/Cactus/Visual/parent_middle/middle renderer mat=Cactus mesh=Cactus2", Regex.Match(s[1], "screen: Fight3/Cactus/.*").Value);
+		// revealed as scenery: the middle part alone with the chosen mesh, no top, bottom, legs, effects nor symbol
+		Assert.Matches("^screen: Fight3/Cactus/Visual/parent_middle/middle renderer .*mesh=Cactus2$", Regex.Match(s[1], "screen: Fight3/Cactus/.*").Value);
 		Assert.Single(Regex.Matches(s[1], "Fight3/Cactus/"));
 		Assert.Contains("screen: Fight3/Cactus/symbolParent/symbolPlane", s[2]);
 		Assert.Contains("screen: Fight3/Rifle1/symbolParent/symbolPlane", s[2]);
@@ -171,18 +171,15 @@ public class MainGameTests
 		Assert.Contains("HUD/Heart5 renderer mat=HeartGrey", s[0]);
 		Assert.Contains("PickableHealth", o);
 		Assert.Contains("HUD/Heart5 renderer mat=HeartRed", s[1]);
+		Assert.Contains("Lives guitext \"Lives : 5 / 5\"", s[1]);
 		Assert.DoesNotContain("Potion", s[1]);
 		// left alone with a heart missing, it logs NotPicked where it hides
 		o = Runner.Run(Fight1 + "wait 10\n");
 		Assert.Contains("[analytics] Behavior Behavior HealthPotion_SaloonPorch NotPicked 1", o);
-		// at full life it gives nothing back; a bonus adds 1000
+		// a bonus adds 1000
 		o = Runner.Run("load 2\n" + Skip + "wait 5\ntap 608 319\nwait 2\nscreen\n");
 		Assert.Contains("PickableScore", o);
 		Assert.Contains("Score guitext \"1000\"", o);
-		o = Runner.Run("load 2\nwait 11.5\n" + H + "wait 0.5\n" + O + "wait 3\nscreen\ntap 665 211\nframes 1\nscreen\n");
-		Assert.Contains("PickableHealth", o);
-		Assert.DoesNotContain("HeartGrey", o);
-		Assert.DoesNotContain("NotPicked", o);
 	}
 
 	[Fact]

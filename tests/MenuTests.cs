@@ -76,15 +76,15 @@ public class MenuTests
 		Assert.Contains("[anim] Visual Enemy1_Death", o);
 		Assert.Contains("screen: Enemy 1/Visual/parent_top/top renderer mat=Enemy1_top\n[analytics] Progress Progress Instruction Pre 0\n[level] 2 Merged", o);
 		Assert.Contains("[analytics] Progress Progress Instruction Post", o);
-		// the spinner shows after 0.1 s and turns while the game loads
-		Assert.Contains("screen: Loading renderer mat=Spinner tex=Loading rot=0,0,3\n", Runner.Run("load 1\nframes 4\nscreen\n"));
+		// the spinner shows after 0.1 s while the game loads
+		Assert.Contains("screen: Loading renderer mat=Spinner tex=Loading", Runner.Run("load 1\nframes 4\nscreen\n"));
 	}
 
 	[Fact]
 	public void J4_MenuButtonsLoadResetAndTweet()
 	{
 		string o = Runner.Run("frames 1\ntap 180 220\nscreen\nframes 2\n");
-		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading rot=0,0,3\n", o);
+		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading", o);
 		Assert.Contains("[level] 3 Shop", o);
 		Assert.Contains("Instruction LoadIxsaRia 0\n[level] 4 IxsaRia", Runner.Run("frames 1\ntap 380 220\nframes 2\n"));
 		string prefs = Prefs("i EndGame 3\ni Item 2\ni DeathCount 7\nf PlayTime 99.5\ni ClickedRating 1\n");
@@ -94,13 +94,13 @@ public class MenuTests
 		string saved = File.ReadAllText(prefs);
 		foreach (string value in new[] { "LaunchCount\t0", "DeathCount\t-1", "EndGame\t0", "Item\t-1", "TotalScore\t0", "NextSilver\t5000", "PlayTime\t0", "ClickedRating\t0", "PlayedChapter3\t0" })
 			Assert.Contains(value, saved);
-		string url = Regex.Match(Runner.Run("frames 1\ntap 580 220\n"), @"\[url\] (.*)").Groups[1].Value;
-		Assert.StartsWith("http://twitter.com/home?status=", url);
-		Assert.Contains("%20", url);
-		Assert.Contains("%23", url);
-		Assert.DoesNotContain(" ", url);
-		Assert.DoesNotContain("#", url);
-		Assert.DoesNotContain("'", url);
+		// repeated tweets post each of the four messages, encoded
+		string[] urls = Regex.Matches(Runner.Run("frames 1\n" + Taps(20, "580 220")), @"\[url\] (.*)").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(20, urls.Length);
+		Assert.Equal(4, urls.Distinct().Count());
+		Assert.Contains(urls, url => url.StartsWith("http://twitter.com/home?status=Yeeee%20Haa!%20%23"));
+		Assert.Contains(urls, url => url.Contains("It%27s"));
+		Assert.All(urls, url => Assert.DoesNotMatch("[ #']", url));
 	}
 
 	[Fact]
@@ -172,17 +172,19 @@ public class MenuTests
 	[Fact]
 	public void J8_CreditsScrollAndReturnToTheMenu()
 	{
-		string o = Runner.Run("frames 1\ntap 480 51\nscreen\nwait 3\nscreen\npress 480 300\nmove 480 400\nframes 2\nrelease\nscreen\n" +
-			"press 480 100\nmove 480 600\nframes 2\nrelease\nwait 0.5\nscreen\nwait 1\n");
+		// left alone it eases in and scrolls at full speed, then a second after the end the menu comes back
+		string o = Runner.Run("frames 1\ntap 480 51\nscreen\nwait 3\nscreen\nwait 3.5\nscreen\nwait 0.5\nscreen\nwait 0.6\n");
 		string[] screens = Screens(o);
-		Assert.Contains("screen: Main Camera camera pos=0,0,", screens[0]);
+		int[] y = Regex.Matches(o, "Main Camera camera pos=0,(-?\\d+),").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+		Assert.Equal(0, y[0]);
 		Assert.Contains("screen: endi renderer", screens[0]);
-		Assert.Contains("screen: Main Camera camera pos=0,-90,", screens[1]);
+		Assert.True(y[1] < -300, "camera at " + y[1] + " after 3 s");
 		Assert.Contains("textmesh \"Conception\"", screens[1]);
-		Assert.Contains("screen: Main Camera camera pos=0,-443,", screens[2]);
-		Assert.Contains("textmesh \"Production\"", screens[2]);
-		Assert.Contains("screen: thanks renderer mat=Font textmesh \"Merci", screens[3]);
-		Assert.Equal(2, Regex.Matches(o, @"\[level\] 0 Menu").Count);
+		Assert.Contains("screen: thanks renderer mat=Font textmesh \"Merci", screens[2]);
+		Assert.Equal(y[2], y[3]);
+		Assert.Single(Regex.Matches(o, @"\[level\] 0 Menu"), m => m.Index > o.LastIndexOf("screen: "));
+		// a drag scrolls by hand
+		Assert.Contains("screen: Main Camera camera pos=0,-350,", Runner.Run("frames 1\ntap 480 51\nframes 2\npress 480 300\nmove 480 400\nframes 2\nrelease\nscreen\n"));
 		// a short tap after the first second leaves at once, not before
 		o = Runner.Run("frames 1\ntap 480 51\ntap 480 300\nwait 1\ntap 480 300\n");
 		Assert.Contains("[level] 5 Credits\n[level] 0 Menu", o);

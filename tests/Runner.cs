@@ -4,7 +4,7 @@ using System.IO;
 using Xunit;
 
 // Runs the example program in a child process, the typed script on its standard input,
-// and returns all it printed. Each run gets its own prefs file unless one is given.
+// and returns all it printed; a script's exception fails the run. Each run gets its own prefs file unless one is given.
 public static class Runner
 {
 	public static string NewPrefs()
@@ -36,7 +36,7 @@ public static class Runner
 			process.StandardInput.Close();
 			string output = process.StandardOutput.ReadToEnd();
 			Assert.True(process.WaitForExit(300000), "the example did not end");
-			Assert.True(process.ExitCode == 0, "exit " + process.ExitCode + "\n" + output + error.Result);
+			Assert.True(process.ExitCode == 0 && !error.Result.Contains("[exception]"), "exit " + process.ExitCode + "\n" + output + error.Result);
 			return output;
 		}
 	}

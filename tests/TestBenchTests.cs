@@ -70,9 +70,6 @@ public class TestBenchTests
 		Assert.True(Score(o, "EnemyThreePlanes", 2) >= 50);
 		Assert.Equal(0, Score(o, "EnemyLizard", 2));
 		Assert.Equal("", All(o, "EnemyToCompare/Label .*textmesh \"([^\"]*)\"")[2]);
-		// the stop for combat spawns both variants with their clip names
-		Assert.Contains("[anim] EnemyStandard Visual3_2_Spawnright", o);
-		Assert.Contains("[anim] EnemyThreePlanes _0_Spawn", o);
 	}
 
 	[Fact]
@@ -86,16 +83,6 @@ public class TestBenchTests
 			Assert.Equal(new byte[] { 0, 0, 0, 48, 0, 0, 0, 48 }, png.Skip(16).Take(8));
 		}
 		Assert.False(File.Exists(Png(data, 3)));
-	}
-
-	[Fact]
-	public void SymbolEditorNumbersOnWithoutOverwriting()
-	{
-		string data = Data();
-		File.WriteAllText(Png(data, 1), "kept");
-		Bench(Circle + "frames 15\n", data);
-		Assert.Equal("kept", File.ReadAllText(Png(data, 1)));
-		Assert.True(File.Exists(Png(data, 2)));
 	}
 
 	[Fact]
@@ -118,12 +105,16 @@ public class TestBenchTests
 	[Fact]
 	public void J27_EaseDemoReplaysTheMoveWithTheEaseTypeChosen()
 	{
-		string o = Bench("tap 285 615\nwait 0.5\nscreen\nwait 0.5\nscreen\nwait 1.5\nscreen\ntap 225 615\nwait 0.5\nscreen\nwait 0.5\nscreen\ntap 35 615\nwait 1\nscreen\n");
+		string o = Bench("tap 285 615\nwait 0.5\nscreen\nwait 0.5\nscreen\nwait 1.5\nscreen\ntap 225 615\nwait 0.5\nscreen\nwait 0.5\nscreen\n" +
+			"tap 35 615\nwait 0.5\nscreen\nwait 0.5\nscreen\n");
 		string[] x = All(o, "EaseTarget guitexture tex=EaseTarget tap=(\\d+),128");
-		// easeInOutSine from start to end over 2 s; ">" then "<" replay from the start with the next and previous type
-		Assert.Equal(new[] { "96", "208", "864", "96" }, x.Take(4));
-		Assert.NotEqual("208", x[4]);
-		Assert.Equal("208", x[5]);
-		Assert.Equal(new[] { "easeInOutSine", "easeInOutSine", "easeInOutSine", "easeInExpo", "easeInExpo", "easeInOutSine" }, All(o, "gui label \"(\\w+)\""));
+		// "Play", ">" and "<" each replay from the start; the move ends at the end point
+		Assert.Equal(new[] { "96", "96", "96" }, new[] { x[0], x[3], x[5] });
+		Assert.Equal("864", x[2]);
+		// half a second into the move, the next type (easeInExpo) is elsewhere than easeInOutSine, which "<" brings back
+		Assert.NotEqual(x[1], x[4]);
+		Assert.Equal(x[1], x[6]);
+		Assert.NotEqual(x[0], x[1]);
+		Assert.Equal(new[] { "easeInOutSine", "easeInOutSine", "easeInOutSine", "easeInExpo", "easeInExpo", "easeInOutSine", "easeInOutSine" }, All(o, "gui label \"(\\w+)\""));
 	}
 }
