@@ -50,7 +50,6 @@ public static class TestBenchScene
 	{
 		MergedScene.Prefabs();
 		Texture2D black = new Texture2D(1, 1) { name = "Fade" };
-		black.SetPixel(0, 0, Color.black);
 
 		// the bench: four enemies take the test symbols, "EnemyToCompare" gives the tolerances
 		EnemyControllerStandard standard = Legacy<EnemyControllerStandard>("EnemyStandard", -6, EnemyController.enumDifficulty.Medium);

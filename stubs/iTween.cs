@@ -15,7 +15,7 @@ public class iTween : MonoBehaviour
 		easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic
 	}
 
-	public enum LoopType { none, loop }
+	public enum LoopType { loop }
 
 	enum Kind { Move, Rotate, Scale, Shake, Punch, Fade }
 

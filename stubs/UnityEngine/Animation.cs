@@ -8,7 +8,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float length = 1f;
 		internal bool enabled;
 		float baseTime, syncTime, m_speed = 1f;
@@ -54,7 +53,7 @@ namespace UnityEngine
 				if (states == null) states = new Dictionary<string, AnimationState>();
 				AnimationState s;
 				if (!states.TryGetValue(name, out s))
-					states[name] = s = new AnimationState { name = name };
+					states[name] = s = new AnimationState();
 				return s;
 			}
 		}

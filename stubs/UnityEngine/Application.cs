@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static string dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
+		public static string dataPath;
 
 		public static bool isPlaying { get { return !Host.editing; } }
 		public static string loadedLevelName { get { return Host.loadedLevelName; } }
@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 	}
@@ -50,7 +50,7 @@ namespace UnityEngine
 			{
 				if (values != null) return values;
 				values = new Dictionary<string, object>();
-				if (FilePath != null && File.Exists(FilePath))
+				if (File.Exists(FilePath))
 					foreach (string line in File.ReadAllLines(FilePath))
 					{
 						string[] p = line.Split('\t');
@@ -69,7 +69,6 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			if (FilePath == null) return;
 			var lines = new List<string>();
 			foreach (var kv in Values)
 				lines.Add((kv.Value is int ? "i\t" : "f\t") + kv.Key + "\t" + ((IFormattable)kv.Value).ToString("R", CultureInfo.InvariantCulture));
@@ -104,9 +103,6 @@ namespace UnityEngine
 		public static Object[] LoadAll(string path, Type type)
 		{
 			var found = new List<Object>();
-			string prefix = path.TrimEnd('/') + "/";
-			foreach (var p in Host.prefabs)
-				if ((path.Length == 0 || p.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) && type.IsInstanceOfType(p.Value)) found.Add(p.Value);
 			string dir = Path.Combine(Root, path);
 			if (Directory.Exists(dir))
 			{

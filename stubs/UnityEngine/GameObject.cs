@@ -50,20 +50,8 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			bool rooted = name.StartsWith("/");
-			string[] parts = name.Trim('/').Split('/');
 			foreach (GameObject go in Host.SceneObjects)
-			{
-				if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
-				Transform t = go.tr;
-				int i = parts.Length - 2;
-				for (; i >= 0; i--)
-				{
-					t = t.parentT;
-					if (t == null || t.gameObject.name != parts[i]) break;
-				}
-				if (i < 0 && (!rooted || t.parentT == null)) return go;
-			}
+				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
 

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API: Object (name, Instantiate, Destroy, FindObjectsOfType, destroyed == null).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -25,8 +24,6 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return o != null; }
-
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj != null) Host.ScheduleDestroy(obj, t); }
@@ -59,12 +56,6 @@ namespace UnityEngine
 		{
 			GameObject root = original as GameObject;
 			if (root == null && original is Component) root = ((Component)original).gameObject;
-			if (root == null)
-			{
-				Object clone = (Object)original.MemberwiseClone();
-				clone.name = original.name + "(Clone)";
-				return clone;
-			}
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<Component>();
 			GameObject copy = CopyTree(root, null, map, pairs);
@@ -127,26 +118,6 @@ namespace UnityEngine
 			{
 				object c;
 				return map.TryGetValue(v, out c) ? c : v;
-			}
-			Type type = v.GetType();
-			if (v is Array)
-			{
-				var a = (Array)((Array)v).Clone();
-				if (a.Rank == 1 && !type.GetElementType().IsValueType)
-					for (int i = 0; i < a.Length; i++) a.SetValue(CopyValue(a.GetValue(i), map), i);
-				return a;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				var list = (IList)Activator.CreateInstance(type);
-				foreach (object item in (IList)v) list.Add(CopyValue(item, map));
-				return list;
-			}
-			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(v is Delegate))
-			{
-				object c = RuntimeHelpers.GetUninitializedObject(type);
-				CopyMembers(v, c, type, map);
-				return c;
 			}
 			return v;
 		}

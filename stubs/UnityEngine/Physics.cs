@@ -25,9 +25,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 
-		// the collider's box in its own space, before the transform
-		internal virtual Bounds LocalBox() { return new Bounds(Vector3.zero, Vector3.one); }
-
 		// distance along the ray (direction normalized) where it enters the box, or -1
 		internal float Enter(Ray ray)
 		{
@@ -35,7 +32,7 @@ namespace UnityEngine
 			Quaternion inv = Quaternion.Inverse(t.rotation);
 			Vector3 s = t.lossyScale;
 			Vector3 o = inv * (ray.origin - t.position), d = inv * ray.direction;
-			Bounds box = LocalBox();
+			Bounds box = new Bounds(Vector3.zero, Vector3.one);
 			Vector3 lo = Vector3.Scale(box.min, s), hi = Vector3.Scale(box.max, s);
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
@@ -56,12 +53,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
-		internal override Bounds LocalBox() { return new Bounds(center, size); }
-	}
+	public class BoxCollider : Collider { }
 
 	public class MeshCollider : Collider { }
 

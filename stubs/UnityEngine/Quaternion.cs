@@ -159,7 +159,5 @@ namespace UnityEngine
 
 		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
 		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override string ToString() { return "(" + Vector2.Fmt(x, 1) + ", " + Vector2.Fmt(y, 1) + ", " + Vector2.Fmt(z, 1) + ", " + Vector2.Fmt(w, 1) + ")"; }
 	}
 }

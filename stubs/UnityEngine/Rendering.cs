@@ -21,7 +21,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
@@ -189,7 +188,6 @@ namespace UnityEngine
 		public string text = "";
 		public int fontSize;
 		public float characterSize = 1f;
-		public Color color = Color.white;
 
 		// upper-left anchored box of the text: a line is fontSize/10 units high, a character half that wide
 		internal Bounds LocalBounds()

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API: Vector2 and Vector3.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -27,15 +26,6 @@ namespace UnityEngine
 
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-		public override string ToString() { return "(" + Fmt(x, 1) + ", " + Fmt(y, 1) + ")"; }
-
-		// Rounds as Unity's Mono runtime prints floats: 7 significant digits, then halves away from zero.
-		internal static string Fmt(float f, int digits)
-		{
-			if (float.IsNaN(f) || float.IsInfinity(f)) return f.ToString(CultureInfo.InvariantCulture);
-			return Math.Round((decimal)f, digits, MidpointRounding.AwayFromZero).ToString("F" + digits, CultureInfo.InvariantCulture);
-		}
 	}
 
 	public partial struct Vector3
@@ -71,7 +61,5 @@ namespace UnityEngine
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-		public override string ToString() { return "(" + Vector2.Fmt(x, 1) + ", " + Vector2.Fmt(y, 1) + ", " + Vector2.Fmt(z, 1) + ")"; }
 	}
 }
