@@ -101,25 +101,13 @@ namespace UnityEngine
 		static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
 		{
 			if (src is Behaviour) ((Behaviour)dst).enabledFlag = ((Behaviour)src).enabledFlag;
-			CopyMembers(src, dst, src.GetType(), map);
-		}
-
-		static void CopyMembers(object src, object dst, Type type, Dictionary<object, object> map)
-		{
-			for (; type != null && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
+			// the script's own fields; a reference into the copied tree points at its copy
+			for (Type type = src.GetType(); type != typeof(Behaviour) && type != typeof(Component) && type != typeof(MonoBehaviour); type = type.BaseType)
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(dst, CopyValue(f.GetValue(src), map));
-		}
-
-		static object CopyValue(object v, Dictionary<object, object> map)
-		{
-			if (v == null) return null;
-			if (v is Object)
-			{
-				object c;
-				return map.TryGetValue(v, out c) ? c : v;
-			}
-			return v;
+				{
+					object v = f.GetValue(src), c;
+					f.SetValue(dst, v is Object && map.TryGetValue(v, out c) ? c : v);
+				}
 		}
 	}
 }

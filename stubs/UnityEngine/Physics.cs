@@ -25,15 +25,14 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 
-		// distance along the ray (direction normalized) where it enters the box, or -1
+		// distance along the ray (direction normalized) where it enters the unit box under the transform, or -1
 		internal float Enter(Ray ray)
 		{
 			Transform t = transform;
 			Quaternion inv = Quaternion.Inverse(t.rotation);
 			Vector3 s = t.lossyScale;
 			Vector3 o = inv * (ray.origin - t.position), d = inv * ray.direction;
-			Bounds box = new Bounds(Vector3.zero, Vector3.one);
-			Vector3 lo = Vector3.Scale(box.min, s), hi = Vector3.Scale(box.max, s);
+			Vector3 hi = s * 0.5f, lo = -hi;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
