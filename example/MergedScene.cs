@@ -358,7 +358,7 @@ public static class MergedScene
 		walk.failShootSound = rig.failShootSound;
 		walk.walkAudio = Speaker(Make("Footsteps", cam.transform));
 		walk.walkSteps = new[] { new AudioClip("Step1", 0.3f), new AudioClip("Step2", 0.3f), new AudioClip("Step3", 0.3f) };
-		walk.stepSpeed = 10;
+		walk.stepSpeed = 1 / 3f;
 
 		// decor and helpers
 		GameObject sky = Make("Sky", null, 0, 40, 300);

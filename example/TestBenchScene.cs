@@ -80,12 +80,12 @@ public static class TestBenchScene
 		master.fadeTexture = black;
 		Timeline start = Shot(transitionType.Linear, 60);
 		start.Title = "Start ->";
-		Timeline custom = Shot(transitionType.Custom, 90, true);
+		Timeline custom = Shot(transitionType.Custom, 90, true, true);
 		custom.TransitionCurve = new AnimationCurve(new Keyframe(0, 0, 0, 0), new Keyframe(1, 1, 2, 2));
 		Timeline combat = Shot(transitionType.StopForCombat, 0);
 		combat.EnemyList = new List<EnemyController> { standard, threePlanes };
 		master.m_Timelines = new List<Timeline> { start, Shot(transitionType.Linear, 90, false, true), custom,
-			Shot(transitionType.CutAndWait, 600), Shot(transitionType.QuickCut, 0), combat, Shot(transitionType.Linear, 60) };
+			Shot(transitionType.CutAndWait, 600, true), Shot(transitionType.QuickCut, 0), combat, Shot(transitionType.Linear, 60) };
 		master.m_CameraShotsPosition = new List<Vector3> { new Vector3(0, 2, -20), new Vector3(10, 2, -20), new Vector3(10, 2, -10),
 			new Vector3(0, 6, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -12), new Vector3(0, 2, -6) };
 		master.m_CameraShotsRotation = new List<Quaternion> { Quaternion.identity, Quaternion.Euler(0, -25, 0), Quaternion.Euler(0, -45, 0),

@@ -675,7 +675,8 @@ public class BossEnemy : Enemy
 
 			ChangeState (stateMachine.Idle);
 
-			FightController.mainEnemyList.Add(this);
+			if (!FightController.mainEnemyList.Contains(this))
+				FightController.mainEnemyList.Add(this);
 			
 			FightController.SortByType();
 
@@ -1028,7 +1029,7 @@ public class BossEnemy : Enemy
 					// state.
 					getHit = true;
 					// With maxScore 500, the three grades award 450, 375 and 300 points.
-					scoreToAdd = (maxScore * 90) / 100;
+					scoreToAdd += (maxScore * 90) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[3], symbol.position, Camera.mainCamera.transform.rotation);			
 					symbol.gameObject.renderer.enabled = false;
@@ -1038,10 +1039,10 @@ public class BossEnemy : Enemy
 
 					scorePhase1[index] = -1.0f;
 				}
-				else if(scorePhase1[index] < perfectNeeded && scorePhase1[index] >= goodNeeded)
+				else if(scorePhase1[index] <= perfectNeeded && scorePhase1[index] >= goodNeeded)
 				{
 					getHit = true;
-					scoreToAdd = (maxScore * 75) / 100;
+					scoreToAdd += (maxScore * 75) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[2], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1054,7 +1055,7 @@ public class BossEnemy : Enemy
 				if(scorePhase1[index] < goodNeeded && scorePhase1[index] >= successNeeded)
 				{
 					getHit = true;
-					scoreToAdd = (maxScore * 60) / 100;
+					scoreToAdd += (maxScore * 60) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[1], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1076,7 +1077,7 @@ public class BossEnemy : Enemy
 			{
 				if(scorePhase2[index] > perfectNeeded)
 				{
-					scoreToAdd = (maxScore * 90) / 100;
+					scoreToAdd += (maxScore * 90) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[3], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1085,9 +1086,9 @@ public class BossEnemy : Enemy
 					
 					scorePhase2[index] = -1.0f;
 				}
-				else if(scorePhase2[index] < perfectNeeded && scorePhase2[index] >= goodNeeded)
+				else if(scorePhase2[index] <= perfectNeeded && scorePhase2[index] >= goodNeeded)
 				{
-					scoreToAdd = (maxScore * 75) / 100;
+					scoreToAdd += (maxScore * 75) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[2], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1099,7 +1100,7 @@ public class BossEnemy : Enemy
 				
 				if(scorePhase2[index] < goodNeeded && scorePhase2[index] >= successNeeded)
 				{
-					scoreToAdd = (maxScore * 60) / 100;
+					scoreToAdd += (maxScore * 60) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[1], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1121,7 +1122,7 @@ public class BossEnemy : Enemy
 			{
 				if(scorePhase3[index] > perfectNeeded)
 				{
-					scoreToAdd = (maxScore * 90) / 100;
+					scoreToAdd += (maxScore * 90) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[3], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1130,9 +1131,9 @@ public class BossEnemy : Enemy
 					
 					scorePhase3[index] = -1.0f;
 				}
-				else if(scorePhase3[index] < perfectNeeded && scorePhase3[index] >= goodNeeded)
+				else if(scorePhase3[index] <= perfectNeeded && scorePhase3[index] >= goodNeeded)
 				{
-					scoreToAdd = (maxScore * 75) / 100;
+					scoreToAdd += (maxScore * 75) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[2], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1144,7 +1145,7 @@ public class BossEnemy : Enemy
 				
 				if(scorePhase3[index] < goodNeeded && scorePhase3[index] >= successNeeded)
 				{
-					scoreToAdd = (maxScore * 60) / 100;
+					scoreToAdd += (maxScore * 60) / 100;
 					cameraInstance.GetComponent<WalkCamera>().ShootSound();
 					feedbackToSpawn = (GameObject)Instantiate(feedback[1], symbol.position, Camera.mainCamera.transform.rotation);
 					FXManager.instance.playPlayerShoot(transform);
@@ -1158,7 +1159,6 @@ public class BossEnemy : Enemy
 			}
 		}
 
-		// Only the last value written to scoreToAdd in this call is added.
 		Game.m_realScore += (int)scoreToAdd;
 
 		Destroy(feedbackToSpawn, 1.0f);

@@ -147,12 +147,12 @@ public class CameraController : MonoBehaviour {
 	/// </summary>
 	public void lookAt (Vector3 position, float speed) {
 		lookAtSpeed = speed;		
-		// The temporary object is never destroyed, so each call leaves one in the scene.
 		GameObject tempObject = new GameObject();
 		tempObject.transform.position = cameraLookAt.position;
 		tempObject.transform.rotation = cameraLookAt.rotation;
 		tempObject.transform.LookAt(position);
 		lookAtRotation = tempObject.transform.rotation;
+		Destroy(tempObject);
 	}
 	
 	public void lookAt (Quaternion rotation, float speed) {

@@ -52,7 +52,7 @@ public class ChapterPicking : Pickable
 			// A tap counts only if the release lands on the button within 0.3 s and 25 pixels of
 			// the press, e.g. a 10-pixel drag over 0.2 s starts the game, a 40-pixel swipe does
 			// not.
-			if (Input.GetMouseButtonUp(0) && guiTexture.HitTest(Input.mousePosition))
+			if (Input.GetMouseButtonUp(0) && collider && guiTexture.HitTest(Input.mousePosition))
 			{
 				mHitPos = mHitPos - Input.mousePosition;
 				mHitTime = Time.time - mHitTime;

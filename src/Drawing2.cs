@@ -96,7 +96,8 @@ public class Drawing2 : MonoBehaviour {
 
 
 								// A missRatioTolerence of 8 switches to a looser threshold of 50
-								// plus a per-miss score deduction applied later.
+								// plus a per-miss score deduction applied later, and is put back
+								// for the next comparison.
 								if (enemy.missRatioTolerence == 8) {
 
 										
@@ -299,6 +300,7 @@ public class Drawing2 : MonoBehaviour {
 
 				if (wasEquals) {
 								score -= missTemp*0.8f;
+								enemy.missRatioTolerence = 8;
 						}
 
 		// Drawing in more strokes than the enemy allows fails the attempt.

@@ -508,7 +508,8 @@ public class Enemy : MonoBehaviour
         {
             animationString = "Running";
 
-            legs.SetActiveRecursively(true);
+            if (legs)
+                legs.SetActiveRecursively(true);
             iTween.Resume(this.gameObject);
         }
     }
@@ -528,7 +529,8 @@ public class Enemy : MonoBehaviour
             // Type 3 skips hiding the legs.
             if (GetEnemyType() != 3)
             {
-                legs.SetActiveRecursively(false);
+                if (legs)
+                    legs.SetActiveRecursively(false);
             }
 
             switch (this.spawnAnimation)
@@ -560,7 +562,8 @@ public class Enemy : MonoBehaviour
         else
         {
             animationString = "Running";
-            legs.SetActiveRecursively(true);
+            if (legs)
+                legs.SetActiveRecursively(true);
             iTween.Resume(this.gameObject);
         }
         // The symbol must be chosen here, before the drawing component is enabled, so scoring uses
@@ -616,7 +619,8 @@ public class Enemy : MonoBehaviour
 
     public virtual void InDeath()
     {
-        legs.SetActiveRecursively(false);
+        if (legs)
+            legs.SetActiveRecursively(false);
 
         switch (DeathAnim)
         {
@@ -711,7 +715,7 @@ public class Enemy : MonoBehaviour
             beforeShakeCameraPosition = Camera.main.transform.position;
             iTween.ShakePosition(Camera.main.gameObject, iTween.Hash( "amount", Vector3.one * SHOOT_CAMERA_SHAKE_INTENSITY, 
                                                                         "time", SHOOT_CAMERA_SHAKE_DURATION,
-                                                                            "oncomplete", "afterShake")); 
+                                                                            "oncomplete", "afterShake", "oncompletetarget", gameObject)); 
             
             if (Enemy.onEnemyShoot != null)
             {
@@ -751,7 +755,8 @@ public class Enemy : MonoBehaviour
         // iTween movement paused.
         if (anim[visualPath + "_" + animationString].time >= 0.5)
         {
-            legs.SetActiveRecursively(false);
+            if (legs)
+                legs.SetActiveRecursively(false);
             iTween.Pause(this.gameObject);
         }
     }
@@ -810,7 +815,7 @@ public class Enemy : MonoBehaviour
     public virtual void InHidden()
     {
         childPlane.gameObject.active = false;
-        iTransform.GetComponent<Drawing2>().enabled = false;
+        iTransform.GetComponentInChildren<Drawing2>().enabled = false;
     }
 
     public virtual void Hidden()

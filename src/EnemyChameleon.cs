@@ -63,10 +63,10 @@ public class EnemyChameleon : EnemyStandard
             transform.FindChild("Visual/Legs").gameObject.SetActiveRecursively(false);
             childPlane.gameObject.active = false;
 
-            GameObject fx = transform.FindChild("Visual/FX").gameObject;
+            Transform fx = transform.FindChild("Visual/FX");
             if (fx)
             {
-                fx.SetActiveRecursively(false);
+                fx.gameObject.SetActiveRecursively(false);
             }
         }
     }

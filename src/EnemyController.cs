@@ -426,7 +426,8 @@ public class EnemyController : MonoBehaviour
 				Game.lives--;
 			}
 			
-			bloodEffect.active = true;
+			if (bloodEffect != null)
+				bloodEffect.active = true;
 
 			iTransform.GetComponent<AudioSource>().Play();
 
@@ -435,7 +436,8 @@ public class EnemyController : MonoBehaviour
 		}
 		else if (animation[visualPath + "_" + visualDifficulty + "_" + animationString + hidingPath].time >= 0.8f)
 		{
-			bloodEffect.active = false;
+			if (bloodEffect != null)
+				bloodEffect.active = false;
 		}
 	}
 	

@@ -23,10 +23,9 @@ public class EnemyControllerStandard : EnemyController
 
 		if (visual == enumVisual.Randomize)
 		{
-			// Random.Range(1,4) gives 1 to 3, so Lizard is never chosen by randomizing. When
-			// visual is Randomize the second switch below matches no case, so the random pick is
-			// kept.
-			int index = Random.Range(1,4);
+			// Random.Range(0,4) gives 0 to 3, one for each visual. When visual is Randomize the
+			// second switch below matches no case, so the random pick is kept.
+			int index = Random.Range(0,4);
 			
 			switch (index)
 			{

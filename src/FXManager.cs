@@ -8,8 +8,7 @@ public class FXManager : MonoBehaviour {
 	public Transform customContainer;
 	
 	/// <summary>
-	/// Static and only ever added to, so effects stay in the list when a new scene loads and runs
-	/// Awake again.
+	/// Static, and refilled by Awake when a new scene loads, so effects of earlier scenes leave it.
 	/// </summary>
 	public static List<FX> fxs = new List<FX>();
 
@@ -28,6 +27,7 @@ public class FXManager : MonoBehaviour {
 
     void Awake() {
     instance = this;
+    fxs.Clear();
     // customContainer has to be assigned before Awake runs, or this throws.
     foreach (FX fx in customContainer.GetComponentsInChildren<FX>()) {
       fxs.Add(fx);

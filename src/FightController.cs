@@ -161,8 +161,8 @@ public class FightController : MonoBehaviour
 			entry.Key.currentState != Enemy.stateMachine.Hidden && entry.Key.currentState != Enemy.stateMachine.Death  orderby entry.Value descending select entry).ToDictionary(pair => pair.Key,
 		               pair => pair.Value);
 
-		// If the filter leaves no entries, ElementAt(0) throws.
-		if (activeEnemyScores.ElementAt(0).Value >= activeEnemyScores.ElementAt(0).Key.successNeeded)
+		// With no entry left after the filter there is nothing to judge.
+		if (activeEnemyScores.Count > 0 && activeEnemyScores.ElementAt(0).Value >= activeEnemyScores.ElementAt(0).Key.successNeeded)
 		{
 			doEnemyFeedBack( activeEnemyScores.ElementAt ( 0 ).Key, activeEnemyScores.ElementAt ( 0 ).Value );
 		}
@@ -192,7 +192,8 @@ public class FightController : MonoBehaviour
 		                               pair => pair.Value);
 
 		// Unlike the normal path, the best entry gets feedback even below successNeeded.
-		doEnemyFeedBack( activeEnemyScores.ElementAt ( 0 ).Key, activeEnemyScores.ElementAt ( 0 ).Value );
+		if (activeEnemyScores.Count > 0)
+			doEnemyFeedBack( activeEnemyScores.ElementAt ( 0 ).Key, activeEnemyScores.ElementAt ( 0 ).Value );
 		visualDraw.ClearAllDraw();
 	}
 
@@ -358,7 +359,7 @@ public class FightController : MonoBehaviour
                         e.GiveFeedback();
                         // A boss is flagged as hit instead of being removed, so it stays in the
                         // list across phases.
-                        bossEnemy.getHit = true;
+                        winnerEnemy.GetComponent<BossEnemy>().getHit = true;
                     }
                 }
 
@@ -383,7 +384,7 @@ public class FightController : MonoBehaviour
                     removeEnemy(winnerEnemy);
                     // Killing the last enemy of the current priority group moves on to the next
                     // group and restarts its timer.
-                    if (winnerEnemy.priority == priorityGroupEnemy)
+                    if (winnerEnemy.priority == priorityGroupEnemy && !mainEnemyList.Exists(e => e.priority == priorityGroupEnemy))
                     {
                         priorityGroupEnemy++;
                         timerGroupEnemyStart = Time.time;
@@ -471,9 +472,10 @@ public class FightController : MonoBehaviour
             enemyList[cpt].ChangeState(Enemy.stateMachine.Death);
             removeEnemy(enemyList[cpt]);
         }
-        // doFightExit can already have run inside removeEnemy, so the exit event can be scheduled
-        // twice.
-        doFightExit();
+        // removeEnemy has already run doFightExit on the last enemy unless the boss fight holds the
+        // waypoint or the list was empty.
+        if (enemyList.Count == 0 || stayOnTheSameWayPointForBossFight)
+            doFightExit();
     }
 
     private void GiveFeedBackToAll()

@@ -76,9 +76,7 @@ public class HeadLook : MonoBehaviour {
 		} else if (result <= currentSettings.orientationWeights.horizontalOnly + currentSettings.orientationWeights.verticalOnly) {
 			newAngle = new Vector3(Random.Range(currentSettings.verticalAngle.minimum, currentSettings.verticalAngle.maximum) * (Random.value > 0.5f ? 1 : -1), 0f, 0f);
 		} else {
-			// In this branch the horizontal range goes on x and the vertical range on y, the
-			// reverse of the other branches.
-			newAngle = new Vector3(Random.Range(currentSettings.horizontalAngle.minimum, currentSettings.horizontalAngle.maximum) * (Random.value > 0.5f ? 1 : -1), Random.Range(currentSettings.verticalAngle.minimum, currentSettings.verticalAngle.maximum) * (Random.value > 0.5f ? 1 : -1), 0f);
+			newAngle = new Vector3(Random.Range(currentSettings.verticalAngle.minimum, currentSettings.verticalAngle.maximum) * (Random.value > 0.5f ? 1 : -1), Random.Range(currentSettings.horizontalAngle.minimum, currentSettings.horizontalAngle.maximum) * (Random.value > 0.5f ? 1 : -1), 0f);
 		}
 		
 	    // Each rotation schedules the next one after a random delay, which keeps the motion going

@@ -199,8 +199,8 @@ public class MasterCamera : MonoBehaviour
             return;
         }
 
-        // The fade-in starts only on the first frame of the hold.
-        if (m_time == 0.0f)
+        // The fade-in runs during the first 30% of the hold, as in a move.
+        if (m_time <= 0.3f)
             CameraFadeIn();
 
         // Length is in sixtieths of a second. Length 120 gives a hold of 2 seconds.

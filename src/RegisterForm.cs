@@ -15,9 +15,9 @@ public class RegisterForm : MonoBehaviour
     {
         Vector3 wp = Camera.main.WorldToViewportPoint(transform.position);
         wp.x *= Screen.width;
-        // Because of operator precedence, this multiplies y by Screen.height + 50 rather than
-        // adding 50 after scaling.
-        wp.y *= Screen.height + 50;
+        // Viewport y counts up from the bottom and GUI y down from the top, so y is flipped; the
+        // form sits 50 pixels above the object.
+        wp.y = Screen.height - (wp.y * Screen.height + 50);
 
         text = GUI.TextField (new Rect (wp.x - 170, wp.y - 15, 400, 30), text);
         text2 = GUI.TextArea(new Rect(wp.x - 170, wp.y + 30, 400, 60), text2);

@@ -9,12 +9,12 @@ public class SoundWord : MonoBehaviour {
     renderer.enabled = true;
     
     // The elastic grow then calls playOut by name, which holds the word for 1 second, shrinks it
-    // and then calls reset.
+    // and then gives it back to the factory.
     iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one * 1f, "time", 1f, "easetype", iTween.EaseType.easeOutElastic, "oncomplete", "playOut"));
   }
   
   private void playOut() {
-    iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one * 0.1f, "time", 0.25f, "Delay", 1, "easetype", iTween.EaseType.easeInBack, "oncomplete", "reset"));
+    iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one * 0.1f, "time", 0.25f, "Delay", 1, "easetype", iTween.EaseType.easeInBack, "oncomplete", "returnToFactory"));
   }
 
   public void reset() {
@@ -24,6 +24,7 @@ public class SoundWord : MonoBehaviour {
   }
     
   private void returnToFactory() {
+    reset();
     SoundWordFactory.instance.returnItem(this);
   }	
 

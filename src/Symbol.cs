@@ -66,11 +66,10 @@ public class Symbol
                 //check left
                 index = z - 1;
                 valueInc = pixelList[z] + 1;
-                // Stops on wrapping into the previous row's last column; index 0 is never written
-                // because of the check below.
+                // Stops on wrapping into the previous row's last column.
                 while (index % size != size - 1 && valueInc < 48)
                 {
-                    if (index > 0)
+                    if (index >= 0)
                     {
                         if (pixelList[index] > valueInc || pixelList[index] == 0)
                         {
@@ -83,8 +82,7 @@ public class Symbol
                 //check underneath
                 index = z + size;
                 valueInc = pixelList[z] + 1;
-                // The last cell of the grid is never reached by this downward spread.
-                while (index < size * size - 1 && valueInc < 48)
+                while (index < size * size && valueInc < 48)
                 {
                     if (pixelList[index] > valueInc || pixelList[index] == 0)
                     {
@@ -121,7 +119,7 @@ public class Symbol
         // Only debugTexture is logged; it writes one line per grid row.
         while (i < size * size)
         {
-            while (k < i)
+            while (k < i + size)
             {
                 if (pixelList[k] != 0 && pixelList[k] < 10)
                 {
@@ -168,8 +166,7 @@ public class Symbol
     }
 
     /// <summary>
-    /// The check on i % size makes the first line hold a single cell, because the break comes after
-    /// cell 0 and not after each full row.
+    /// One line per grid row.
     /// </summary>
     public string ToString()
     {
@@ -191,7 +188,7 @@ public class Symbol
                     debug += "H ";
                     break;
             }
-            if (i % size == 0)
+            if (i % size == size - 1)
                 debug += '\n';
         }
 

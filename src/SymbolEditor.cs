@@ -57,6 +57,7 @@ public class SymbolEditor : MonoBehaviour
     {
         var bytes = texture.EncodeToPNG();
         File.WriteAllBytes(path + ".png", bytes);
+        Destroy(texture);
     }
 
     private String padWith0(int number, int digitCount)

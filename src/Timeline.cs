@@ -50,11 +50,11 @@ public class Timeline
     {
         Length = length;
         BarColor = barColor;
+        Title = string.Empty;
         Transition = currentType;
         BarRect = barRect;
         m_resizeHandle = new Rect(BarRect.x + BarRect.width + 2, BarRect.y, 5, 30);
         Duration = Length;
-        Title = string.Empty;
     }
 
     //--------------------------------------------------
@@ -181,7 +181,7 @@ public class Timeline
         }
         set
         {
-            m_speed = value / (Length / 60);
+            m_speed = value / (Length / 60f);
         }
     }
 

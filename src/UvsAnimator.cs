@@ -95,7 +95,7 @@ public class UvsAnimator : MonoBehaviour
 		if(animationTimer >= m_delayBetweenFrames)
 		{
 			//If we are at the last frame, start over
-			if(index >= totalFrame)
+			if(index > totalFrame)
 			{
 				// With playOnce the animation stops on the wrap instead of looping, leaving the
 				// last shown frame.

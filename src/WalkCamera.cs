@@ -42,11 +42,11 @@ public class WalkCamera : MonoBehaviour {
 		// Bobbing runs only while the camera moves; the height ping-pongs between 0 and range.
 		if (previousPosition != transform.position) {
 			transform.localPosition = new Vector3(transform.localPosition.x, Mathf.PingPong(Time.time * speed, range), transform.localPosition.z);
-			transform.localRotation = Quaternion.Euler(new Vector3(transform.localPosition.y * speedRotation, transform.localRotation.y, transform.localRotation.z));
+			transform.localRotation = Quaternion.Euler(new Vector3(transform.localPosition.y * speedRotation, transform.localRotation.eulerAngles.y, transform.localRotation.eulerAngles.z));
 		}
 
 		// Play Sound Step
-		float delta = stepSpeed * Vector3.Distance(previousPosition, transform.position) * Time.deltaTime;
+		float delta = stepSpeed * Vector3.Distance(previousPosition, transform.position);
 		
 		// Jumps above 10 in one frame count as a teleport and make no step.
 		if (delta > 10f || !walkAudioEnabled)

@@ -194,8 +194,7 @@ public class Waypoint : MonoBehaviour {
 	
 		for (int i = 0; i < events.Length; i += 1) {
 			if (events[i].lookAtTarget) {
-		        // Both branches give red, so fight events are not told apart by colour.
-		        Gizmos.color = events[i].fight ? Color.red : Color.red;
+		        Gizmos.color = events[i].fight ? Color.red : Color.green;
 		        Gizmos.DrawLine(transform.position, events[i].lookAtTarget.position);
 		    }
 	    }

@@ -77,6 +77,8 @@ public class MainGameTests
 		Assert.DoesNotContain("HitFx", s[1]);
 		Assert.Contains("HUD/Heart5 renderer mat=HeartGrey", s[1]);
 		Assert.Contains("Lives guitext \"Lives : 4 / 5\"", s[1]);
+		// the camera shake ends in the enemy's afterShake, which logs and puts the camera back
+		Before(o, "[anim] Visual Enemy1_Shoot", "[log] Allo");
 		// Lizard2 waits for Lizard1's death
 		Assert.DoesNotContain("Fight1/Lizard2", s[1]);
 		Assert.Contains("screen: Fight1/Lizard2/symbolParent/symbolPlane", s[2]);
@@ -217,7 +219,7 @@ public class MainGameTests
 	public void J20_WholeGameToTheEndAndBackToTheMenu()
 	{
 		string prefs = Runner.NewPrefs();
-		string o = Runner.Run(Fight1 + "wait 3\ntap 665 211\nwait 7\n" + Tri + V + "wait 10\ntap 501 158\nwait 8\n" + N + "wait 1\n" + Cross +
+		string o = Runner.Run(Fight1 + "wait 3\ntap 665 211\nwait 7\n" + Tri + V + "wait 10\ntap 432 235\nwait 8\n" + N + "wait 1\n" + Cross +
 			"wait 13.5\n" + Boss + "wait 9\nscreen\nwait 3.5\nscreen\n", prefs);
 		Before(o, "[audio] loop Chapter1_Loop", "[audio] start Chapter2_Intro");
 		Before(o, "[audio] loop Chapter2_Loop", "[audio] start Chapter3_Intro");
@@ -251,7 +253,7 @@ public class MainGameTests
 	{
 		const string visual = "event Fight1/Lizard1/Visual ";
 		string o = Runner.Run("load 2\nwait 12\n" + visual + "Activate FX\n" + visual + "HideObject parent_top/top\nscreen\n" + visual + "ShowObject parent_top/top\n" +
-			visual + "Desactivate FX\n" + visual + "Fall FX/Bang_1A\n" + visual + "Visible 1\n" + visual + "Resume\nframes 2\nscreen\nframes 2\nscreen\n" +
+			visual + "Desactivate FX\n" + visual + "Fall FX/Bang_1A\n" + visual + "Visible 1\n" + visual + "Resume\nframes 2\nscreen\nframes 2\nscreen\nframes 16\nscreen\nframes 2\nscreen\n" +
 			visual + "GoToFrameAndStop 7\n" + visual + "ChangeMesh_Top Shoot\nevent Fight1/Lizard2/Visual ChangeMesh_Top Shoot\n" + H + "wait 1\nscreen\nkey Alpha1\nkey Keypad4\n");
 		string[] s = Screens(o);
 		Assert.Contains("screen: Fight1/Lizard1/Visual/FX/Lizard renderer mat=Bang", s[0]);
@@ -262,15 +264,18 @@ public class MainGameTests
 		// resumed, the sheet steps a frame every 0.06 s; then it stays on the frame asked (7 of 4 x 4)
 		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.25,0.75", s[1]);
 		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.50,0.75", s[2]);
-		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.50,0.50", s[3]);
+		// the last frame (11) is shown before the sheet starts over at frame 1
+		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.50,0.25", s[3]);
+		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.00,0.75", s[4]);
+		Assert.Contains("screen: Fight1/Lizard1/Visual renderer mat=LizardSheet uv=0.50,0.50", s[5]);
 		// the top part's mesh by state and visual; the sky scrolls
-		Assert.Contains("screen: Fight1/Lizard1/Visual/parent_top/top renderer mat=Lizard mesh=Lizard_top_Shoot", s[3]);
-		Assert.Contains("screen: Fight1/Lizard2/Visual/parent_top/top renderer mat=Riflezard mesh=Riflezard_top_Shoot", s[3]);
+		Assert.Contains("screen: Fight1/Lizard1/Visual/parent_top/top renderer mat=Lizard mesh=Lizard_top_Shoot", s[5]);
+		Assert.Contains("screen: Fight1/Lizard2/Visual/parent_top/top renderer mat=Riflezard mesh=Riflezard_top_Shoot", s[5]);
 		// the symbol's billboard faces the camera: its rotation is the camera's turned half round
 		Assert.Contains("Main Camera camera pos=0,2,20 rot=5,0,0", s[0]);
 		Assert.Contains("screen: Fight1/Lizard1/symbolParent/symbolPlane renderer mat=Symbols tex=Symbol_Atlas uv=0.00,0.75 rot=355,180,0", s[0]);
 		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.18,0.00", s[0]);
-		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.21,0.00", s[3]);
+		Assert.Contains("screen: Sky renderer mat=Sky tex=Clouds uv=0.22,0.00", s[5]);
 		Assert.Contains("[anim] Lizard Lizard_Spawn_Side", o);
 		Assert.Contains("[anim] Lizard Lizard_Unhide_left", o);
 		Assert.DoesNotContain("[error]", o);

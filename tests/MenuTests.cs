@@ -47,9 +47,10 @@ public class MenuTests
 		string o = Runner.Run("frames 1\ntap 480 420\ntap 120 80\nscreen\n");
 		Assert.Contains("screen: ButtonGroup/Play", o);
 		Assert.DoesNotContain("MissionSelector/", o);
-		o = Runner.Run("frames 1\ntap 480 420\ntap 480 320\nscreen\nframes 2\n");
+		// a second tap while the level loads starts nothing more
+		o = Runner.Run("frames 1\ntap 480 420\ntap 480 320\nscreen\ntap 480 320\nframes 2\n");
 		Assert.Contains("screen: MissionSelector/LoadingSymbol", o);
-		Assert.Contains("[analytics] Progress Progress StartGame StartGame 0\n", o);
+		Assert.Single(Regex.Matches(o, @"\[analytics\] Progress Progress StartGame StartGame 0\n"));
 		Assert.EndsWith("[level] 1 Loading\n", o);
 		// a 40-pixel swipe is not a tap
 		o = Runner.Run("frames 1\ntap 480 420\npress 460 320\nmove 500 320\nrelease\nframes 1\n");
@@ -195,7 +196,7 @@ public class MenuTests
 	public void J9_ShopShowsPricesAndTheRegisterForm()
 	{
 		string o = Runner.Run("frames 1\ntap 180 220\nframes 2\nscreen\ntap 480 440\nscreen\n" +
-			"tap 480 295\n" + string.Concat(Enumerable.Repeat("key Backspace\n", 11)) + "type me@example.com\ntap 515 175\ntap 800 80\ntap 160 80\nscreen\nwait 2\ntap 120 80\n", Prefs("i Item 2\ni EndGame 4\ni ShopEnter 2\n"));
+			"tap 480 370\n" + string.Concat(Enumerable.Repeat("key Backspace\n", 11)) + "type me@example.com\ntap 515 250\ntap 800 80\ntap 160 80\nscreen\nwait 2\ntap 120 80\n", Prefs("i Item 2\ni EndGame 4\ni ShopEnter 2\n"));
 		Assert.Contains("[analytics] Behavior Behavior Shop Enter 3", o);
 		string[] screens = Screens(o);
 		Assert.Contains("screen: Main/Labels/Label1/Score guitext \"1.99$\"", screens[0]);

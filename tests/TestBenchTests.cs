@@ -49,6 +49,7 @@ public class TestBenchTests
 		Assert.Equal(pos[2], pos[3]);
 		// cut and wait on shot 3, then a quick cut, the stop for combat, and linear to the last shot
 		Assert.Equal(new[] { "0,6,-12", "0,2,-6" }, pos.Skip(4));
+		// the fade shows as shot 1 fades out; the cut and wait fades in after the custom move's fade-out and holds clear
 		string[] fade = All(o, "(Fade guitexture|Main Camera camera)");
 		Assert.Equal("Fade guitexture", fade[1]);
 		Assert.Equal(6, fade.Count(f => f != "Fade guitexture"));
