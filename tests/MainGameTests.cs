@@ -1,4 +1,4 @@
-// Jobs J11-J22: the main game scene "Merged", played through the example's typed commands.
+// The main game scene "Merged", played through the example's typed commands.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -33,7 +33,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J11_CameraWalksThePathAndPlaysItsEvents()
+	public void CameraWalksThePathAndPlaysItsEvents()
 	{
 		string o = Runner.Run("load 2\nframes 3\nscreen\nwait 7\nscreen\nwait 4\nscreen\nwait 6\nscreen\n");
 		string[] s = Screens(o);
@@ -53,7 +53,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J12_ChapterImageAndMusic()
+	public void ChapterImageAndMusic()
 	{
 		string o = Runner.Run("load 2\nframes 1\nscreen\nwait 1.5\nscreen\nwait 3\nscreen\nwait 1\nscreen\nwait 2\nscreen\n");
 		// the image fades in from 1 s to 3 s and out from 5 s to 7 s
@@ -66,7 +66,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J13_EnemiesShootHideRunAndWaitForEachOther()
+	public void EnemiesShootHideRunAndWaitForEachOther()
 	{
 		string o = Runner.Run("load 2\nwait 14.65\nscreen\nwait 1.35\nscreen\n" + H + "wait 0.5\nscreen\n" + O + "wait 1.5\nscreen\nwait 1.5\nscreen\nwait 15\nscreen\n");
 		string[] s = Screens(o);
@@ -92,7 +92,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J14_DrawingTheShapeKillsAndAWrongShapeMisses()
+	public void DrawingTheShapeKillsAndAWrongShapeMisses()
 	{
 		string o = Runner.Run("load 2\nwait 11.5\n" + O + "wait 0.5\nscreen\npress 400 320\nmove 480 320\nmove 560 320\nscreen\nrelease\nframes 2\nscreen\nwait 2\nscreen\n");
 		string[] s = Screens(o);
@@ -110,7 +110,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J15_ChameleonAndTwoStrokeSymbols()
+	public void ChameleonAndTwoStrokeSymbols()
 	{
 		string o = Runner.Run("load 2\n" + Skip + "wait 2\nscreen\nwait 3\nscreen\nwait 5\nscreen\n" + H + "wait 1\nscreen\n" + N + "wait 1\nscreen\n" + Cross + "wait 1\nscreen\n");
 		string[] s = Screens(o);
@@ -131,7 +131,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J16_BossPhasesWavesAndDeath()
+	public void BossPhasesWavesAndDeath()
 	{
 		string o = Runner.Run("load 2\n" + Skip + Skip + Boss);
 		string[] s = Screens(o);
@@ -165,7 +165,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J17_PotionAndBonus()
+	public void PotionAndBonus()
 	{
 		string o = Runner.Run(Fight1 + "wait 3\nscreen\ntap 665 211\nframes 1\nscreen\n");
 		string[] s = Screens(o);
@@ -185,7 +185,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J18_HeartsAndDeathRestartTheChapter()
+	public void HeartsAndDeathRestartTheChapter()
 	{
 		string o = Runner.Run("load 2\nwait 30\nscreen\nwait 6\nscreen\n");
 		string[] s = Screens(o);
@@ -201,7 +201,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J19_SkipChapterAndBackToMenu()
+	public void SkipChapterAndBackToMenu()
 	{
 		string o = Runner.Run("load 2\n" + Skip + "screen\n" + Skip + "screen\n" + Skip + "screen\ntap 38 602\n");
 		string[] s = Screens(o);
@@ -216,7 +216,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J20_WholeGameToTheEndAndBackToTheMenu()
+	public void WholeGameToTheEndAndBackToTheMenu()
 	{
 		string prefs = Runner.NewPrefs();
 		string o = Runner.Run(Fight1 + "wait 3\ntap 665 211\nwait 7\n" + Tri + V + "wait 10\ntap 432 235\nwait 8\n" + N + "wait 1\n" + Cross +
@@ -235,7 +235,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J21_SoundsWordsAndPooledSources()
+	public void SoundsWordsAndPooledSources()
 	{
 		string o = Runner.Run("load 2\nwait 0.2\nevent Windmill play 0.5\nwait 1\nevent Windmill stop\nwait 10.3\n" + H + "wait 0.5\nscreen\nwait 3\nscreen\nwait 3\n");
 		string[] s = Screens(o);
@@ -249,7 +249,7 @@ public class MainGameTests
 	}
 
 	[Fact]
-	public void J22_AnimationEventTargetsUvsMeshesAndTestKeys()
+	public void AnimationEventTargetsUvsMeshesAndTestKeys()
 	{
 		const string visual = "event Fight1/Lizard1/Visual ";
 		string o = Runner.Run("load 2\nwait 12\n" + visual + "Activate FX\n" + visual + "HideObject parent_top/top\nscreen\n" + visual + "ShowObject parent_top/top\n" +

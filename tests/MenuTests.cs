@@ -1,4 +1,4 @@
-// Jobs J1-J10: the menu side, played through the example's typed commands.
+// The menu side, played through the example's typed commands.
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -25,7 +25,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J1_TitleScreenCountsLaunchesAndOpensTheMissionSelector()
+	public void TitleScreenCountsLaunchesAndOpensTheMissionSelector()
 	{
 		string prefs = Runner.NewPrefs();
 		string o = Runner.Run("frames 1\nscreen\ntap 480 420\nscreen\n", prefs);
@@ -42,7 +42,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_ChapterSelectGoesBackOrEntersTheGame()
+	public void ChapterSelectGoesBackOrEntersTheGame()
 	{
 		string o = Runner.Run("frames 1\ntap 480 420\ntap 120 80\nscreen\n");
 		Assert.Contains("screen: ButtonGroup/Play", o);
@@ -58,7 +58,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_LoadingScreenLoadsTheGameAndPlaysTheDrawingDemo()
+	public void LoadingScreenLoadsTheGameAndPlaysTheDrawingDemo()
 	{
 		string o = Runner.Run("load 1\nframes 1\nscreen\n" +
 			"event DrawingDemo ActivateTrail Pencil2\nevent DrawingDemo RemoveFromParent Pencil\nevent DrawingDemo SpawnEnemy\nevent DrawingDemo HideEnemy\nscreen\n" +
@@ -82,7 +82,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_MenuButtonsLoadResetAndTweet()
+	public void MenuButtonsLoadResetAndTweet()
 	{
 		string o = Runner.Run("frames 1\ntap 180 220\nscreen\nframes 2\n");
 		Assert.Contains("screen: ButtonGroup/Shop renderer mat=ShopButton tex=Loading", o);
@@ -105,7 +105,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_RewardsAndPopupsQueueAndClose()
+	public void RewardsAndPopupsQueueAndClose()
 	{
 		// the end of a game (the main scene's WaypointEnd) with a total past the silver threshold
 		string o = Runner.Run("load Merged\nevent Chapter3/End doEnd\nframes 3\nscreen\nevent Rewards/GoldenReward PlayRewardSound\n" +
@@ -140,7 +140,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_RatingZoneOpensTheStoreAndIsNotAskedAgain()
+	public void RatingZoneOpensTheStoreAndIsNotAskedAgain()
 	{
 		string prefs = Prefs("i PlayedChapter1 2\n");
 		string o = Runner.Run("load Merged\nevent Chapter3/End doEnd\nframes 1\nwait 4.1\ntap 480 260\nframes 1\nscreen\n", prefs);
@@ -150,7 +150,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_J7_CheatsAdvanceTheRankAndResetTheSave()
+	public void CheatsAdvanceTheRankAndResetTheSave()
 	{
 		string prefs = Runner.NewPrefs();
 		string o = Runner.Run("frames 1\nscreen\n" + Taps(15, "930 610") + "screen\n" + Taps(10, "930 610") + "frames 1\nscreen\nwait 4.1\nscreen\n", prefs);
@@ -171,7 +171,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_CreditsScrollAndReturnToTheMenu()
+	public void CreditsScrollAndReturnToTheMenu()
 	{
 		// left alone it eases in and scrolls at full speed, then a second after the end the menu comes back
 		string o = Runner.Run("frames 1\ntap 480 51\nscreen\nwait 3\nscreen\nwait 3.5\nscreen\nwait 0.5\nscreen\nwait 0.6\n");
@@ -193,7 +193,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J9_ShopShowsPricesAndTheRegisterForm()
+	public void ShopShowsPricesAndTheRegisterForm()
 	{
 		string o = Runner.Run("frames 1\ntap 180 220\nframes 2\nscreen\ntap 480 440\nscreen\n" +
 			"tap 480 370\n" + string.Concat(Enumerable.Repeat("key Backspace\n", 11)) + "type me@example.com\ntap 515 250\ntap 800 80\ntap 160 80\nscreen\nwait 2\ntap 120 80\n", Prefs("i Item 2\ni EndGame 4\ni ShopEnter 2\n"));
@@ -213,7 +213,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J10_CrossPromotionCountsClicks()
+	public void CrossPromotionCountsClicks()
 	{
 		string o = Runner.Run("frames 1\ntap 380 220\nframes 2\ntap 240 380\ntap 480 380\ntap 720 380\ntap 120 80\n");
 		Assert.Contains("[level] 4 IxsaRia\n[analytics] Behavior Behavior IxsaRia Enter 1", o);

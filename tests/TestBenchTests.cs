@@ -1,4 +1,4 @@
-// Jobs J23-J27: the legacy test bench and the editor frame, played through the example's typed commands.
+// The legacy test bench and the editor frame, played through the example's typed commands.
 using System;
 using System.IO;
 using System.Linq;
@@ -40,7 +40,7 @@ public class TestBenchTests
 	}
 
 	[Fact]
-	public void J23_TimelineCameraGoesThroughItsShotsFadesAndPauses()
+	public void TimelineCameraGoesThroughItsShotsFadesAndPauses()
 	{
 		string o = Bench("wait 1.5\nscreen\nwait 0.5\nscreen\nkey P\nscreen\nwait 2\nscreen\nkey P\nwait 5\nscreen\nwait 8\nscreen\n");
 		string[] pos = All(o, "Main Camera camera pos=(\\S+)");
@@ -60,7 +60,7 @@ public class TestBenchTests
 	}
 
 	[Fact]
-	public void J24_TestEnemiesTakeTheFolderSymbolsAndShowTheirScores()
+	public void TestEnemiesTakeTheFolderSymbolsAndShowTheirScores()
 	{
 		string o = Bench("frames 1\nscreen\n" + Circle + "frames 15\nscreen\n" + Square + "frames 15\nscreen\nwait 10\n");
 		Assert.Equal(new[] { "Circle", "Square", "Triangle", "Z" }, All(o, "symbolPlane renderer mat=Symbol tex=(\\w+)").Take(4));
@@ -74,7 +74,7 @@ public class TestBenchTests
 	}
 
 	[Fact]
-	public void J25_SymbolEditorSavesEachDrawingAsA48PixelPng()
+	public void SymbolEditorSavesEachDrawingAsA48PixelPng()
 	{
 		string data = Data();
 		Bench(Circle + "frames 15\n" + Square + "frames 15\n", data);
@@ -87,7 +87,7 @@ public class TestBenchTests
 	}
 
 	[Fact]
-	public void J26_EditorFrameDrawsGizmosSnapsAndResizesTimelines()
+	public void EditorFrameDrawsGizmosSnapsAndResizesTimelines()
 	{
 		string o = Bench("edit\npress 101 585\nedit\nmove 160 585\nedit\nrelease\nedit\npress 139 475\nedit\nmove 300 475\nedit\nrelease\nedit\n");
 		Assert.Contains("[gizmos] Main Camera 12", o);
@@ -104,7 +104,7 @@ public class TestBenchTests
 	}
 
 	[Fact]
-	public void J27_EaseDemoReplaysTheMoveWithTheEaseTypeChosen()
+	public void EaseDemoReplaysTheMoveWithTheEaseTypeChosen()
 	{
 		string o = Bench("tap 285 615\nwait 0.5\nscreen\nwait 0.5\nscreen\nwait 1.5\nscreen\ntap 225 615\nwait 0.5\nscreen\nwait 0.5\nscreen\n" +
 			"tap 35 615\nwait 0.5\nscreen\nwait 0.5\nscreen\n");
