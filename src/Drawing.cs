@@ -124,7 +124,7 @@ public class Drawing : MonoBehaviour {
 
 						// Walks left in the 48-wide grid, stopping at the row's edge; the allowed
 						// cell value grows with distance j.
-						for(int j = 1; dep % 48 > 0 && dep % 48 != 47 && j < 10; j ++) {
+						for(int j = 1; dep % Symbol.size > 0 && dep % Symbol.size != Symbol.size - 1 && j < 10; j ++) {
 
 								if(
 									baseSymbol.pixelList[dep] >= 0 &&
@@ -139,7 +139,7 @@ public class Drawing : MonoBehaviour {
 
 						dep = i + 1;
 			
-						for(int j = 1; dep % 48 > 0 && j < 10; j ++) {
+						for(int j = 1; dep % Symbol.size > 0 && j < 10; j ++) {
 
 								if(
 									baseSymbol.pixelList[dep] >= 0 &&
@@ -152,7 +152,7 @@ public class Drawing : MonoBehaviour {
 							dep++;
 						}
 		
-						dep = i - 48;
+						dep = i - Symbol.size;
 		
 						for(int j = 1; dep >0 && j < 10; j ++) {
 							
@@ -164,13 +164,12 @@ public class Drawing : MonoBehaviour {
 									penaltyTemp = false;
 								}
 							
-							dep-=48;
+							dep-=Symbol.size;
 						}
 
-						dep = i + 48;
+						dep = i + Symbol.size;
 						
-						// 2304 is 48 * 48, the number of cells in the grid.
-						for(int j = 1; dep < 2304 && j < 10; j ++) {
+						for(int j = 1; dep < Symbol.size * Symbol.size && j < 10; j ++) {
 
 							if(
 								baseSymbol.pixelList[dep] >= 0 &&
@@ -180,7 +179,7 @@ public class Drawing : MonoBehaviour {
 										penaltyTemp = false;
 									}
 							
-							dep+=48;
+							dep+=Symbol.size;
 						}
 
 						if(penaltyTemp)

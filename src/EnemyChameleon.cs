@@ -33,21 +33,21 @@ public class EnemyChameleon : EnemyStandard
         {
             // Picks the disguise mesh index and texture frame. Mesh IDs 0, 1, 10 and 11 index
             // meshOriginalVisual, so that array must hold at least 12 entries.
-            switch ((int)originalVisual)
+            switch (originalVisual)
             {
-                case 0:
+                case originalVisuals.Cactus1:
                     meshID = 0;
                     textureFrame = 42;
                     break;
-                case 1:
+                case originalVisuals.Cactus2:
                     meshID = 1;
                     textureFrame = 43;
                     break;
-                case 2:
+                case originalVisuals.Rock1:
                     meshID = 10;
                     textureFrame = 44;
                     break;
-                case 3:
+                case originalVisuals.Rock2:
                     meshID = 11;
                     textureFrame = 45;
                     break;

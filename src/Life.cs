@@ -10,7 +10,7 @@ public class Life : MonoBehaviour {
 
 	public static int DieCount = 0;
 
-	private static int MAX_LIFE = 5;
+	public static int MAX_LIFE = 5;
 	/// <summary>
 	/// Seconds between the last heart lost and the chapter reload, so the death effect is heard.
 	/// </summary>

@@ -60,7 +60,7 @@ public class Pickable : MonoBehaviour
 			if(mIsHealth)
 			{
 				// Health is tracked for analytics only if life is below 5 when it appears.
-				if(Life.instance.currentLife < 5)
+				if(Life.instance.currentLife < Life.MAX_LIFE)
 				{
 					mShouldPick = true;
 				}
