@@ -378,36 +378,36 @@ public class Enemy : MonoBehaviour
     /// </summary>
     public virtual void ChangeState(stateMachine state)
     {
-        switch ((int)currentState)
+        switch (currentState)
         {
-            case (int)stateMachine.None:
+            case stateMachine.None:
                 OutNone();
                 break;
-            case (int)stateMachine.Idle:
+            case stateMachine.Idle:
                 OutIdle();
                 break;
-            case (int)stateMachine.PreAttack:
+            case stateMachine.PreAttack:
                 OutPreAttack();
                 break;
-            case (int)stateMachine.Shoot:
+            case stateMachine.Shoot:
                 OutShoot();
                 break;
-            case (int)stateMachine.Death:
+            case stateMachine.Death:
                 OutDeath();
                 break;
-            case (int)stateMachine.Spawn:
+            case stateMachine.Spawn:
                 OutSpawn();
                 break;
-            case (int)stateMachine.Hiding:
+            case stateMachine.Hiding:
                 OutHiding();
                 break;
-            case (int)stateMachine.Hidden:
+            case stateMachine.Hidden:
                 OutHidden();
                 break;
-            case (int)stateMachine.Unhide:
+            case stateMachine.Unhide:
                 OutUnhide();
                 break;
-            case (int)stateMachine.Hit:
+            case stateMachine.Hit:
                 OutHit();
                 break;
 
@@ -415,36 +415,36 @@ public class Enemy : MonoBehaviour
                 break;
         }
 
-        switch ((int)state)
+        switch (state)
         {
-            case (int)stateMachine.None:
+            case stateMachine.None:
                 InNone();
                 break;
-            case (int)stateMachine.Idle:
+            case stateMachine.Idle:
                 InIdle();
                 break;
-            case (int)stateMachine.PreAttack:
+            case stateMachine.PreAttack:
                 InPreAttack();
                 break;
-            case (int)stateMachine.Shoot:
+            case stateMachine.Shoot:
                 InShoot();
                 break;
-            case (int)stateMachine.Death:
+            case stateMachine.Death:
                 InDeath();
                 break;
-            case (int)stateMachine.Spawn:
+            case stateMachine.Spawn:
                 InSpawn();
                 break;
-            case (int)stateMachine.Hiding:
+            case stateMachine.Hiding:
                 InHiding();
                 break;
-            case (int)stateMachine.Hidden:
+            case stateMachine.Hidden:
                 InHidden();
                 break;
-            case (int)stateMachine.Unhide:
+            case stateMachine.Unhide:
                 InUnhide();
                 break;
-            case (int)stateMachine.Hit:
+            case stateMachine.Hit:
                 InHit();
                 break;
 
@@ -656,7 +656,6 @@ public class Enemy : MonoBehaviour
         // Order matters: the enemy is removed from the fight and drawing is disabled before the
         // death event fires, so listeners see it already inactive.
         shootingModeTimerStart = float.NegativeInfinity;
-        GameObject gameObjectToDestory = gameObject;
         FightController.instance.deactivateEnemy(this);
         iTransform.GetComponentInChildren<Drawing2>().enabled = false;
         childPlane.gameObject.active = false;

@@ -37,7 +37,6 @@ public class ObjectWaypoint : MonoBehaviour {
 		// Casts down from 100 units above, so ground higher than that is missed.
 		if (Physics.Raycast(transform.position + Vector3.up * 100, -Vector3.up, out hit))
 		{		
-			CameraController cameraController = FindObjectOfType(typeof(CameraController)) as CameraController;
 			transform.position = new Vector3(transform.position.x, hit.point.y + LOCK_Y_POSITION, transform.position.z);
 		}
 	}

@@ -64,7 +64,7 @@ public class Path : MonoBehaviour {
 
 
 		for (int pointIndex = 0; pointIndex < rv.Count; pointIndex++)
-			rv[pointIndex] = new Vector2(Mathf.RoundToInt(rv[pointIndex].x), (float) Mathf.RoundToInt(rv[pointIndex].y));
+			rv[pointIndex] = new Vector2(Mathf.RoundToInt(rv[pointIndex].x), Mathf.RoundToInt(rv[pointIndex].y));
 
 
 

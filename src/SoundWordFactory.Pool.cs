@@ -28,7 +28,7 @@ public partial class SoundWordFactory : MonoBehaviour {
 		}
 		// Pool items are always taken from the front and returned to the back, so the least
 		// recently returned word is reused first. The empty check above guarantees index 0 exists.
-		SoundWord soundWord = unusedItems[0] as SoundWord;
+		SoundWord soundWord = unusedItems[0];
 		unusedItems.RemoveAt(0);
 		//Move it to the used list 
 		usedItems.Add(soundWord);

@@ -166,8 +166,7 @@ public class Timeline
 
         set
         {
-            float duree = value / 60f;
-            m_duration = duree;
+            m_duration = value / 60f;
         }
     }
 

@@ -11,7 +11,7 @@ public class visualWaypoint : MonoBehaviour
 	private void OnDrawGizmos()
 	{
 		if (mc == null)
-			mc = transform.GetComponent<MasterCamera>() as MasterCamera;
+			mc = transform.GetComponent<MasterCamera>();
 
 		Gizmos.color = Color.red;
 
