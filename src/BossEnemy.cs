@@ -979,11 +979,11 @@ public class BossEnemy : Enemy
 		// pixel rows start at the bottom. For example, with 4 columns and 4 rows, index 5 gives x
 		// = 1 and y = 4 - 1 - 1 = 2. The margin is cut from both sides, so a 128 px cell with a 4
 		// px margin yields a 120 × 120 texture.
-		int ATLAS_SYMBOLS_ORDERED_COUNT = symbolIndex;
+		int cellIndex = symbolIndex;
 
-		int x = ATLAS_SYMBOLS_ORDERED_COUNT % (int)ATLAS_COLUMN_COUNT;
+		int x = cellIndex % ATLAS_COLUMN_COUNT;
 
-		int y = (int)ATLAS_ROW_COUNT - ATLAS_SYMBOLS_ORDERED_COUNT / (int)ATLAS_COLUMN_COUNT - 1;
+		int y = ATLAS_ROW_COUNT - cellIndex / ATLAS_COLUMN_COUNT - 1;
 
 		Texture2D texture = new Texture2D(ATLAS_SYMBOL_SIZE - ATLAS_SYMBOL_MARGIN * 2, ATLAS_SYMBOL_SIZE - ATLAS_SYMBOL_MARGIN * 2, TextureFormat.ARGB32, false);
 

@@ -40,7 +40,7 @@ public class Credits : MonoBehaviour {
 	private float scrollSpeedAutomatic;
 	private float mouseDownTime				= float.PositiveInfinity;
 	private float cameraEndPositionY;
-	private float cameraEnPositionTime;
+	private float cameraEndPositionTime;
 
 
 	/*===================================================================================
@@ -133,21 +133,21 @@ public class Credits : MonoBehaviour {
 		thanks.GetComponent<TextMesh>().text = data[1].Split( new string[]{ "%%%\n" }, System.StringSplitOptions.None )[languageID];
 
 		// roles and names
-		string[] names = data[0].Split( new string[]{ "\n\n" }, System.StringSplitOptions.None );
+		string[] sections = data[0].Split( new string[]{ "\n\n" }, System.StringSplitOptions.None );
 		// First section starts 5% of a screen below the bottom edge of the first view.
-		float lastX = -Screen.height/2 - Screen.height * 0.05f;
+		float lastY = -Screen.height/2 - Screen.height * 0.05f;
 		
-		for( int i=0; i<names.Length; i++ ) {
+		for( int i=0; i<sections.Length; i++ ) {
 
 			// Each section is "roles ###\n names"; a missing ### makes section[1] throw.
-			string[] section = names[i].Split( new string[]{ "###\n" }, System.StringSplitOptions.None );
+			string[] section = sections[i].Split( new string[]{ "###\n" }, System.StringSplitOptions.None );
 			string[] roles = section[0].Split( new string[]{ "%%%\n" }, System.StringSplitOptions.None );
 			
 			// Each section is placed under the lowest point of the previous names text.
-			lastX = createNames( roles[languageID], section[1], lastX );
+			lastY = createNames( roles[languageID], section[1], lastY );
 		}
 
-		partners.position = new Vector3( 0, lastX - Screen.height * 0 - partners.localScale.y/2, 0 );
+		partners.position = new Vector3( 0, lastY - Screen.height * 0 - partners.localScale.y/2, 0 );
 		thanks.position = new Vector3( 0, partners.position.y - partners.localScale.y/2 - Screen.height/2, 0 );
 
 		// Scrolling stops once the camera reaches the thanks text.
@@ -209,15 +209,15 @@ public class Credits : MonoBehaviour {
 			
 			// Zero means the end was not reached yet; the scene quits after one second held at the
 			// end.
-			if( cameraEnPositionTime == 0 ) {
-				cameraEnPositionTime = Time.time;
+			if( cameraEndPositionTime == 0 ) {
+				cameraEndPositionTime = Time.time;
 			}
 			
-			if( Time.time - cameraEnPositionTime > CAMERA_END_POSITION_DELAY ) {
+			if( Time.time - cameraEndPositionTime > CAMERA_END_POSITION_DELAY ) {
 				quit();
 			}
 		} else {
-			cameraEnPositionTime = 0;
+			cameraEndPositionTime = 0;
 		}
 	}
 	

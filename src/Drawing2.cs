@@ -153,56 +153,56 @@ public class Drawing2 : MonoBehaviour {
 								(baseSymbol.pixelList [i] == 1)
 						) {
 										int tempDep;
-										int tempLeft;
+										int boxEnd;
 										int tempRight;
 										int tempUp;
-										int tempDown;
-										int tempTopDown;
+										int stepsRight;
+										int stepsLeft;
 										tempDep = i;
 										int dep = i - 1;
-										tempLeft=0;
+										boxEnd=0;
 										tempRight=0;
 										tempUp=0;
-										tempDown=0;
-										tempTopDown=0;
+										stepsRight=0;
+										stepsLeft=0;
 										tempDep = 0;
 
-										for (; dep % 48 != 47 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep--) {
+										for (; dep % Symbol.size != Symbol.size - 1 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep--) {
 									
 										}
-										tempTopDown = tempDep;
+										stepsLeft = tempDep;
 										dep = i + 1;
 										tempDep = 0;
-										for (; dep % 48 != 0 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep++) {
+										for (; dep % Symbol.size != 0 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep++) {
 
 										}
-										tempRight = (dep-1) % 48;
-										tempDown = tempDep;
+										tempRight = (dep-1) % Symbol.size;
+										stepsRight = tempDep;
 
-										dep = i - 48;
+										dep = i - Symbol.size;
 										tempDep = 0;
 					
-										for (; dep >= 0 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep-=48) {
+										for (; dep >= 0 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep-=Symbol.size) {
 
 										}
 										tempUp = tempDep;
-										dep = i + 48;
+										dep = i + Symbol.size;
 										tempDep = 0;
 								
-										for (; dep < 2303 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep+=48) {
+										for (; dep < Symbol.size * Symbol.size - 1 && tempDep < maximumTempBeforeStopChecking; tempDep ++,dep+=Symbol.size) {
 
 										}
-										tempLeft = dep-48+ tempDown;
+										boxEnd = dep-Symbol.size+ stepsRight;
 
 										int tempSpace =0;
 										tempDep =0;
 
 										// Scans the box row by row; tempSpace moves the start down
 										// 48 cells per row.
-										for(tempDep = i-48*tempUp - tempTopDown; tempDep < tempLeft; ) {
+										for(tempDep = i-Symbol.size*tempUp - stepsLeft; tempDep < boxEnd; ) {
 								
 								
-												for(;tempDep % 48 <= tempRight && tempDep < tempLeft; tempDep++) {
+												for(;tempDep % Symbol.size <= tempRight && tempDep < boxEnd; tempDep++) {
 					
 													if(tempDep > 0 && baseSymbol.pixelList[tempDep] <= 1 + enemy.speedTolerenceDecrement*tempDep
 									&& inputSymbol.pixelList[tempDep] == 1
@@ -213,8 +213,8 @@ public class Drawing2 : MonoBehaviour {
 												}		
 											}
 														
-												tempSpace += 48;
-												tempDep = i-48*tempUp - tempTopDown + tempSpace;
+												tempSpace += Symbol.size;
+												tempDep = i-Symbol.size*tempUp - stepsLeft + tempSpace;
 							
 										}
 
@@ -340,7 +340,7 @@ public class Drawing2 : MonoBehaviour {
 	
 	void Update() {
 
-		int wait;
+		int symbolIndex;
 	
 		// Regular enemies get one symbol whose line is grown by the enemy's tolerance; bosses get
 		// per-phase lists.
@@ -359,32 +359,32 @@ public class Drawing2 : MonoBehaviour {
 		} else {
 				
 						if (firstBossUpdate == false) {
-				        wait = 0;
+				        symbolIndex = 0;
 								// Relies on symbolTexturesPhaseN having at least as many entries
 								// as symbolsPhaseN has children.
 								foreach (Transform child in bossEnemy.symbolsPhase1) {
 										
-										symbolTexture = bossEnemy.symbolTexturesPhase1 [wait];
+										symbolTexture = bossEnemy.symbolTexturesPhase1 [symbolIndex];
 										symbolsBossList1.Add (new Symbol (symbolTexture));
-										symbolsBossList1 [wait].growLine (1);
-										wait++;
+										symbolsBossList1 [symbolIndex].growLine (1);
+										symbolIndex++;
 								}
-				        wait = 0;
+				        symbolIndex = 0;
 				
 								foreach (Transform child in bossEnemy.symbolsPhase2) {
 				
-										symbolTexture = bossEnemy.symbolTexturesPhase2 [wait];
+										symbolTexture = bossEnemy.symbolTexturesPhase2 [symbolIndex];
 										symbolsBossList2.Add (new Symbol (symbolTexture));
-										symbolsBossList2 [wait].growLine (1);
-										wait++;
+										symbolsBossList2 [symbolIndex].growLine (1);
+										symbolIndex++;
 								}
-				        wait = 0;
+				        symbolIndex = 0;
 								foreach (Transform child in bossEnemy.symbolsPhase3) {
 				
-										symbolTexture = bossEnemy.symbolTexturesPhase3 [wait];
+										symbolTexture = bossEnemy.symbolTexturesPhase3 [symbolIndex];
 										symbolsBossList3.Add (new Symbol (symbolTexture));
-										symbolsBossList3 [wait].growLine (1);
-										wait++;
+										symbolsBossList3 [symbolIndex].growLine (1);
+										symbolIndex++;
 								}
 								firstBossUpdate = true;
 						}
@@ -410,7 +410,7 @@ public class Drawing2 : MonoBehaviour {
 	void onLineEnd(Symbol inputSymbol) {
 
 		float score = 0;
-		int number = 0;
+		int symbolIndex = 0;
 		float tempscore;
 		bool forceSucess = false;
 		
@@ -420,65 +420,65 @@ public class Drawing2 : MonoBehaviour {
 						foreach (Transform child in bossEnemy.symbolsPhase1) {
 				
 							// A phase score of -1 marks a symbol as excluded and skips it.
-							if (bossEnemy.scorePhase1 [number] != -1) {
+							if (bossEnemy.scorePhase1 [symbolIndex] != -1) {
 
 													// Loads this symbol's tuning into the shared enemy
 													// fields, since compare() reads them from there.
-													enemy.missImportance = bossEnemy.symbolOverFlowBornePhase1 [number];
-													enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase1 [number];
+													enemy.missImportance = bossEnemy.symbolOverFlowBornePhase1 [symbolIndex];
+													enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase1 [symbolIndex];
 													enemy.speedTolerenceDecrement = 1;
-													enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase1 [number];
-													enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase1[number];
-													enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase1 [number];
-													enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase1[number];
-													enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase1[number];
-													tempscore = compare (symbolsBossList1 [number], inputSymbol);
+													enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase1 [symbolIndex];
+													enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase1[symbolIndex];
+													enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase1 [symbolIndex];
+													enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase1[symbolIndex];
+													enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase1[symbolIndex];
+													tempscore = compare (symbolsBossList1 [symbolIndex], inputSymbol);
 													if (tempscore > score)
 															score = tempscore;
 											}
-											number++;
+											symbolIndex++;
 									}
 							}
 				if (bossEnemy.currentPhase == 2) {
 						foreach (Transform child in bossEnemy.symbolsPhase2) {
 								
-								if (bossEnemy.scorePhase2 [number] != -1) {
+								if (bossEnemy.scorePhase2 [symbolIndex] != -1) {
 
-											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase2 [number];
-											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase2 [number];
+											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase2 [symbolIndex];
+											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase2 [symbolIndex];
 											enemy.speedTolerenceDecrement = 1;
-											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase2 [number];
-											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase2[number];
-											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase2 [number];
-											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase2[number];
-											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase2[number];
-											tempscore = compare (symbolsBossList2 [number], inputSymbol);
+											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase2 [symbolIndex];
+											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase2[symbolIndex];
+											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase2 [symbolIndex];
+											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase2[symbolIndex];
+											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase2[symbolIndex];
+											tempscore = compare (symbolsBossList2 [symbolIndex], inputSymbol);
 											
 													if (tempscore > score)
 															score = tempscore;
 								}
-							number++;
+							symbolIndex++;
 							}
 					}
 				if (bossEnemy.currentPhase == 3) {
 						foreach (Transform child in bossEnemy.symbolsPhase3) {
 				
-						if (bossEnemy.scorePhase3 [number] != -1) {
+						if (bossEnemy.scorePhase3 [symbolIndex] != -1) {
 
-											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase3 [number];
-											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase3 [number];
+											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase3 [symbolIndex];
+											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase3 [symbolIndex];
 											enemy.speedTolerenceDecrement = 1;
-											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase3 [number];
-											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase3[number];
-											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase3 [number];
-											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase3[number];
-											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase3[number];
-											tempscore = compare (symbolsBossList3 [number], inputSymbol);
+											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase3 [symbolIndex];
+											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase3[symbolIndex];
+											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase3 [symbolIndex];
+											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase3[symbolIndex];
+											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase3[symbolIndex];
+											tempscore = compare (symbolsBossList3 [symbolIndex], inputSymbol);
 											
 													if (tempscore > score)
 															score = tempscore;
 								}
-										number++;
+										symbolIndex++;
 								}
 				}
 
@@ -503,75 +503,75 @@ public class Drawing2 : MonoBehaviour {
 			
 		// Starting at negative infinity lets a score of 0 still pick a boss symbol.
 		float score = float.NegativeInfinity;
-		int number = 0;
+		int symbolIndex = 0;
 		float tempscore = 0;
 		int choisie = -1;
 
 		if (bossEnemy != null) {
 				if (bossEnemy.currentPhase == 1) {
 						foreach (Transform child in bossEnemy.symbolsPhase1) {
-								if (bossEnemy.scorePhase1 [number] != -1) {
+								if (bossEnemy.scorePhase1 [symbolIndex] != -1) {
 
-													enemy.missImportance = bossEnemy.symbolOverFlowBornePhase1 [number];
-													enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase1 [number];
+													enemy.missImportance = bossEnemy.symbolOverFlowBornePhase1 [symbolIndex];
+													enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase1 [symbolIndex];
 													enemy.speedTolerenceDecrement = 1;
-													enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase1 [number];
-													enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase1[number];
-													enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase1 [number];
-													enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase1[number];
-													enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase1[number];
-													tempscore = compare (symbolsBossList1 [number], inputSymbol);
+													enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase1 [symbolIndex];
+													enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase1[symbolIndex];
+													enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase1 [symbolIndex];
+													enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase1[symbolIndex];
+													enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase1[symbolIndex];
+													tempscore = compare (symbolsBossList1 [symbolIndex], inputSymbol);
 													if (tempscore > score){
 															score = tempscore;
-														choisie = number;
+														choisie = symbolIndex;
 												}
 											}
-											number++;
+											symbolIndex++;
 									}
 							}
 				if (bossEnemy.currentPhase == 2) {
 						foreach (Transform child in bossEnemy.symbolsPhase2) {
 								
-								if (bossEnemy.scorePhase2 [number] != -1) {
+								if (bossEnemy.scorePhase2 [symbolIndex] != -1) {
 
-											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase2 [number];
-											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase2 [number];
+											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase2 [symbolIndex];
+											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase2 [symbolIndex];
 											enemy.speedTolerenceDecrement = 1;
-											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase2 [number];
-											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase2[number];
-											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase2 [number];
-											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase2[number];
-											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase2[number];
-											tempscore = compare (symbolsBossList2 [number], inputSymbol);
+											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase2 [symbolIndex];
+											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase2[symbolIndex];
+											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase2 [symbolIndex];
+											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase2[symbolIndex];
+											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase2[symbolIndex];
+											tempscore = compare (symbolsBossList2 [symbolIndex], inputSymbol);
 													if (tempscore > score){
 															score = tempscore;
-													   	choisie = number;
+													   	choisie = symbolIndex;
 												}
 											}
-											number++;
+											symbolIndex++;
 									}
 							}
 				if (bossEnemy.currentPhase == 3) {
 						foreach (Transform child in bossEnemy.symbolsPhase3) {
 								
-								if (bossEnemy.scorePhase3 [number] != -1) {
+								if (bossEnemy.scorePhase3 [symbolIndex] != -1) {
 
-											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase3 [number];
-											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase3 [number];
+											enemy.missImportance = bossEnemy.symbolOverFlowBornePhase3 [symbolIndex];
+											enemy.overflowImportance = bossEnemy.symbolLimitBeforeFailPhase3 [symbolIndex];
 											enemy.speedTolerenceDecrement = 1;
-											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase3 [number];
-											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase3[number];
-											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase3 [number];
-											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase3[number];
-											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase3[number];
-											tempscore = compare (symbolsBossList3 [number], inputSymbol);
+											enemy.percentageMultiplier = bossEnemy.percentageMultiplierPhase3 [symbolIndex];
+											enemy.maximumPixelBeforePenalty = bossEnemy.maximumPixelBeforePenaltyPhase3[symbolIndex];
+											enemy.addNumber = bossEnemy.minimumPixelBeforeFailPhase3 [symbolIndex];
+											enemy.missRatioTolerence = bossEnemy.missRatioTolerencePhase3[symbolIndex];
+											enemy.numberOfStrokesMax = bossEnemy.numberOfStrokesMaxPhase3[symbolIndex];
+											tempscore = compare (symbolsBossList3 [symbolIndex], inputSymbol);
 												if (tempscore > score){
 														score = tempscore;
-													   	choisie = number;
+													   	choisie = symbolIndex;
 												}
 
 											}
-											number++;
+											symbolIndex++;
 									}
 							}
 
@@ -609,30 +609,30 @@ public class Drawing2 : MonoBehaviour {
 			// On failure every open boss symbol of the phase is set to 1, while excluded ones keep
 			// -1.
 			if (choisie != -1) {
-				number = 0;
+				symbolIndex = 0;
 			if (bossEnemy.currentPhase == 1) {
 					foreach (float score2 in bossEnemy.scorePhase1.ToArray()) {
-								if (bossEnemy.scorePhase1[number] != -1) {
-									bossEnemy.scorePhase1[number] = 1;
+								if (bossEnemy.scorePhase1[symbolIndex] != -1) {
+									bossEnemy.scorePhase1[symbolIndex] = 1;
 									}
-							number++;
+							symbolIndex++;
 							}
 					}
 			if (bossEnemy.currentPhase == 2) {
 					foreach (float score3 in bossEnemy.scorePhase2.ToArray()) {
 
-							if (bossEnemy.scorePhase2[number] != -1) {
-									bossEnemy.scorePhase2[number] = 1;
+							if (bossEnemy.scorePhase2[symbolIndex] != -1) {
+									bossEnemy.scorePhase2[symbolIndex] = 1;
 									}
-							number++;
+							symbolIndex++;
 							}
 					}
 			if (bossEnemy.currentPhase == 3) {
 					foreach (float score5 in bossEnemy.scorePhase3.ToArray()) {
-							if (bossEnemy.scorePhase3[number] != -1) {
-									bossEnemy.scorePhase3[number] = 1;
+							if (bossEnemy.scorePhase3[symbolIndex] != -1) {
+									bossEnemy.scorePhase3[symbolIndex] = 1;
 									}
-							number++;
+							symbolIndex++;
 							}
 
 				}

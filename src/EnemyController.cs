@@ -531,30 +531,30 @@ public class EnemyController : MonoBehaviour
 	{
 		GameObject visualResponse = null;
 		maxScore = 500;
-		float value = 0;
+		float finalScore = 0;
 
 		if (scoreDrawing >= perfectNeeded)
 		{
 			// Integer arithmetic: 500 * 90 / 100 = 450, 500 * 75 / 100 = 375, 500 * 60 / 100 =
 			// 300.
-			value = maxScore * 90 / 100;
+			finalScore = maxScore * 90 / 100;
 			Camera.mainCamera.GetComponent<MasterCamera>().ShootSound();
 			visualResponse = (GameObject)Instantiate(feedback[3], iTransform.position, Quaternion.identity);
 		}
         else if (scoreDrawing < perfectNeeded && scoreDrawing >= goodNeeded)
 		{
-			value = maxScore * 75 / 100;
+			finalScore = maxScore * 75 / 100;
             Camera.mainCamera.GetComponent<MasterCamera>().ShootSound();
             visualResponse = (GameObject)Instantiate(feedback[2], iTransform.position, Quaternion.identity);
 		}
         else if (scoreDrawing < goodNeeded && scoreDrawing >= successNeeded)
 		{
-			value = maxScore * 60 / 100;
+			finalScore = maxScore * 60 / 100;
 			Camera.mainCamera.GetComponent<MasterCamera>().ShootSound();
 			visualResponse = (GameObject)Instantiate(feedback[1], iTransform.position, Quaternion.identity);
 		}
 
-		Game.m_realScore += (int)value;
+		Game.m_realScore += (int)finalScore;
 		scoreDrawing = 0;
 
 		// The enemy dies only when no custom texture is set; with one set it stays alive after
@@ -579,13 +579,13 @@ public class EnemyController : MonoBehaviour
 	
 	public Texture2D initBaseSymbolTexture()
 	{
-		int c = randomContainer;
+		int container = randomContainer;
 		
 		// Symbols are numbered from the top-left in row-major order, while texture rows count up
-		// from the bottom, so the row is flipped. For example, c = 7 gives col 1 and row 4 - 1 - 1
-		// = 2.
-		int col = c % ATLAS_COLUMN_COUNT;
-		int row = ATLAS_ROW_COUNT - 1 - c / ATLAS_COLUMN_COUNT;
+		// from the bottom, so the row is flipped. For example, container = 7 gives col 1 and row
+		// 4 - 1 - 1 = 2.
+		int col = container % ATLAS_COLUMN_COUNT;
+		int row = ATLAS_ROW_COUNT - 1 - container / ATLAS_COLUMN_COUNT;
 		// Each cell is 64 px with an 8 px margin on each side, so the cropped symbol is 48 x 48.
 		Texture2D symbolTexture = new Texture2D(
 			ATLAS_SYMBOL_SIZE - ATLAS_SYMBOL_MARGIN * 2,

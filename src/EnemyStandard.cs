@@ -61,11 +61,11 @@ public class EnemyStandard : Enemy
 
 		//reduce attack time by end game progression
 
-		int index = PlayerPrefs.GetInt("EndGame", 0);
+		int endGameLevel = PlayerPrefs.GetInt("EndGame", 0);
 
-		// Each EndGame step cuts the timings by 5%, so at index 4 the factor is 0.8 and 3.5 s
-		// becomes 2.8 s. At index 20 or more the factor reaches zero or goes negative.
-		float multiValue = 1 - (float)index * 0.05f;
+		// Each EndGame step cuts the timings by 5%, so at level 4 the factor is 0.8 and 3.5 s
+		// becomes 2.8 s. At level 20 or more the factor reaches zero or goes negative.
+		float multiValue = 1 - endGameLevel * 0.05f;
 
 		timeInPreAttack *= multiValue;
 		delayBeforeShoot *= multiValue;

@@ -233,13 +233,13 @@ public class FightController : MonoBehaviour
     /// </summary>
     private void KillEnemy()
 	{
-        bool goodShape = false;
+        bool shapeDrawn = false;
         bool killIT = false;
         Enemy winnerEnemy = null;
         // Starting at negative infinity means any qualifying score becomes the winner.
-        float win = float.NegativeInfinity;
+        float bestScore = float.NegativeInfinity;
 
-        int temp = -1;
+        int winnerSlot = -1;
         int cpt = 0;
 
         foreach (Enemy e in mainEnemyList)
@@ -249,17 +249,17 @@ public class FightController : MonoBehaviour
                 // A score equal to successNeeded does not count as a hit.
                 if (e.scoreDrawing > e.successNeeded)
                 {
-                    if (e.scoreDrawing > win)
+                    if (e.scoreDrawing > bestScore)
                     {
                         winnerEnemy = e;
-                        win = e.scoreDrawing;
+                        bestScore = e.scoreDrawing;
                     }
-                    goodShape = true;
+                    shapeDrawn = true;
                 }
                 // Any positive score counts as an attempt, so a drawing that reaches no threshold
                 // still leads to the miss feedback below.
                 if (e.scoreDrawing > 0)
-                    goodShape = true;
+                    shapeDrawn = true;
             }
             else
             {
@@ -276,18 +276,18 @@ public class FightController : MonoBehaviour
                         {
                             if (score > e.successNeeded)
                             {
-                                if (score > win)
+                                if (score > bestScore)
                                 {
                                     winnerEnemy = e;
-                                    win = score;
-                                    // The winning slot is kept in temp, but nothing below reads
-                                    // it.
-                                    temp = cpt;
+                                    bestScore = score;
+                                    // The winning slot is kept in winnerSlot, but nothing below
+                                    // reads it.
+                                    winnerSlot = cpt;
                                 }
-                                goodShape = true;
+                                shapeDrawn = true;
                             }
                             if (score > 0)
-                                goodShape = true;
+                                shapeDrawn = true;
                         }
                         cpt++;
                     }
@@ -301,16 +301,16 @@ public class FightController : MonoBehaviour
                         {
                             if (score > e.successNeeded)
                             {
-                                if (score > win)
+                                if (score > bestScore)
                                 {
                                     winnerEnemy = e;
-                                    win = score;
-                                    temp = cpt;
+                                    bestScore = score;
+                                    winnerSlot = cpt;
                                 }
-                                goodShape = true;
+                                shapeDrawn = true;
                             }
                             if (score > 0)
-                                goodShape = true;
+                                shapeDrawn = true;
                         }
                         cpt++;
                     }
@@ -324,16 +324,16 @@ public class FightController : MonoBehaviour
                         {
                             if (score > e.successNeeded)
                             {
-                                if (score > win)
+                                if (score > bestScore)
                                 {
                                     winnerEnemy = e;
-                                    win = score;
-                                    temp = cpt;
+                                    bestScore = score;
+                                    winnerSlot = cpt;
                                 }
-                                goodShape = true;
+                                shapeDrawn = true;
                             }
                             if (score > 0)
-                                goodShape = true;
+                                shapeDrawn = true;
                         }
                         cpt++;
                     }
@@ -344,7 +344,7 @@ public class FightController : MonoBehaviour
 
         // Every enemy except the winner has its scores cleared, so one drawing scores at most one
         // target.
-        if (winnerEnemy != null && goodShape)
+        if (winnerEnemy != null && shapeDrawn)
         {
             if (winnerEnemy.GetEnemyType() == 3)
             {
@@ -394,7 +394,7 @@ public class FightController : MonoBehaviour
         }
         // Something was drawn but nothing passed its threshold: play miss feedback, log it and
         // clear every score.
-        if(goodShape && winnerEnemy == null)
+        if(shapeDrawn && winnerEnemy == null)
         {
             MissFeedback();
             FXManager.instance.playDrawMiss(Camera.main.transform);

@@ -304,8 +304,8 @@ public class MasterCamera : MonoBehaviour
         // inFight makes the enemies of this stop start only once.
         if (inFight == false)
         {
-            foreach (EnemyController b in m_Timelines[index].EnemyList)
-                b.StartFight();
+            foreach (EnemyController enemy in m_Timelines[index].EnemyList)
+                enemy.StartFight();
 
             inFight = true;
         }

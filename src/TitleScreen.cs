@@ -40,10 +40,10 @@ public class TitleScreen : Pickable
 				
 				IsFirstLoad = false;
 	   			// Launch count persists across runs; the first launch logs 1.
-	   			int num = PlayerPrefs.GetInt( "LaunchCount", 0 );
-				num++;
-				PlayerPrefs.SetInt( "LaunchCount", num );
-    			GoogleAnalyticsHelper.LogEvent("Progress" ,  "Progress" ,  "Launch" ,  "TitleScreen" ,  num );
+	   			int launchCount = PlayerPrefs.GetInt( "LaunchCount", 0 );
+				launchCount++;
+				PlayerPrefs.SetInt( "LaunchCount", launchCount );
+    			GoogleAnalyticsHelper.LogEvent("Progress" ,  "Progress" ,  "Launch" ,  "TitleScreen" ,  launchCount );
 			}
 		}
 		

@@ -150,23 +150,23 @@ public class UvsAnimator : MonoBehaviour
 	/// </summary>
 	void GoToFrame(int frame, Renderer child)
 	{
-		float rowNumber = (frame) % colCount;
-		float colNumber = 0;
+		float colIndex = (frame) % colCount;
+		float rowIndex = 0;
 		
 		//deal with edge cases
-		if(rowNumber == 0) rowNumber = colCount;
-		colNumber = (frame - rowNumber) / colCount;
-		rowNumber--;
+		if(colIndex == 0) colIndex = colCount;
+		rowIndex = (frame - colIndex) / colCount;
+		colIndex--;
 		
 		//offset in x direction
-		offsetX = (rowNumber*frameWidth);
+		offsetX = (colIndex*frameWidth);
 		
 		//for some reason, traversing uv uv space has the y axis start from the bottom and go up instead of the top down
-		//like the x axis. therefore we must subtract 1 from the total rowCount and then subtract the colnumber
-		colNumber =(rowCount - colNumber)-1;
+		//like the x axis. therefore we must subtract 1 from the total rowCount and then subtract the rowIndex
+		rowIndex =(rowCount - rowIndex)-1;
 		
 		//offset in y direction
-		offsetY = (colNumber * frameHeight);
+		offsetY = (rowIndex * frameHeight);
 		
 		//apply uv modifications to this sprite's material
 		child.material.mainTextureScale = new Vector2(frameWidth,frameHeight);
@@ -589,8 +589,7 @@ public class UvsAnimator : MonoBehaviour
 	
 	public void Visible(int visible)
 	{
-		bool b = visible > 0 ? true : false;
-		renderer.enabled = b;
+		renderer.enabled = visible > 0;
 	}
 	
 	public void Activate(string child)
@@ -637,13 +636,13 @@ public class UvsAnimator : MonoBehaviour
 	
 	public void VisibleAllChilds(int visible)
 	{
-		bool b = visible > 0 ? true : false;
+		bool show = visible > 0;
 		
 		foreach (Transform child in transform) 
 		{
 			if (child.renderer != null)
 			{
-				child.renderer.enabled = b;
+				child.renderer.enabled = show;
 			}
 		}
 	}
